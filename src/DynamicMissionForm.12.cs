@@ -173,7 +173,7 @@ namespace il2dover
             if (playerSkin.Length == 0) playerSkin = "Default";
             // For every army but 2 the tail number is the Alphabet entry at index bort. For army 2
             // it is the number itself.
-            if(PlayerArmy != 2) briefingLines.Add("set tailnumber '" + Alphabet[PlayerAircraft.bort].ToString() + "' (or empty), serialno. '" + PlayerAircraft.serial + "', skin '" + playerSkin + "'");
+            if(PlayerArmy != 2) briefingLines.Add("set tailnumber '" + abc[PlayerAircraft.bort].ToString() + "' (or empty), serialno. '" + PlayerAircraft.serial + "', skin '" + playerSkin + "'");
             else briefingLines.Add("set tailnumber '" + PlayerAircraft.bort.ToString() + "' (or empty), serialno. '" + PlayerAircraft.serial + "', skin '" + playerSkin + "'");
             briefingLines.Add("");
             briefingLines.Add("");
@@ -215,7 +215,7 @@ namespace il2dover
         {
             // This path must match the BattleFile + "main.jpg" slide name that CreateBriefing
             // writes. The same applies to "thin.jpg" below.
-            string mainPicFile = DoverFolder + "\\missions\\single\\" + BattleFile + "main.jpg";
+            string mainPicFile = Path.Combine(DoverFolder, "missions", "single", BattleFile + "main.jpg");
             File.AppendAllText(eventlog, "Main Picture: " + mainPicFile + "\n");
             // The text up to the last '.' is taken, so a slide path with no dot makes LastIndexOf
             // return -1 and Substring throw. Only the name after the last '/' is matched. A path
@@ -264,7 +264,7 @@ namespace il2dover
                         break;
                 }
             }
-            string thinPicFile = DoverFolder + "\\missions\\single\\" + BattleFile + "thin.jpg";
+            string thinPicFile = Path.Combine(DoverFolder, "missions", "single", BattleFile + "thin.jpg");
             File.AppendAllText(eventlog, "Thin Picture: " + thinPicFile + "\n");
             string shortOrn = slideThin[PlayerArmy].Substring(0, slideThin[PlayerArmy].LastIndexOf('.'));
             if (shortOrn.Contains('/'))

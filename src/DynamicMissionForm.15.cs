@@ -664,8 +664,8 @@ namespace il2dover
         /// </summary>
         private void LoadCallsigns(string map)
         {
-            this.RedCallsigns.Clear();
-            this.BlueCallsigns.Clear();
+            RedCallsigns.Clear();
+            BlueCallsigns.Clear();
             if (map == null)
             {
                 return;
@@ -678,12 +678,12 @@ namespace il2dover
             string[] strArray = new string[] { "Acorn", "Alert", "Angel", "Apany", "Baffin", "Bearskin", "Caleb", "Caribou", "Charlie", "Cressy", "Dogrose", "Dyson", "Edey", "Fibius", "Freeman", "Forest", "Ganer", "Gannet", "Hydro", "Hawk", "Jacko", "Keta", "Kotel", "Lorag", "Luton", "Mandrel", "Mason", "Miton", "Pansy", "Patin", "Pinetree", "Rabbit", "Radpoe", "Silvo", "Sorbo", "Suncup"};
             foreach (string item in strArray)
             {
-                this.RedCallsigns.Add(item);
+                RedCallsigns.Add(item);
             }
             strArray = new string[] { "Adler", "Barbarossa", "Bergkristall", "Brutus", "Diamant", "Eskimo", "Falke", "Forelle", "Gabriel", "Globus", "Granit", "Hanseat", "Herold", "Holzauge", "Kakadu", "Kaolin", "Karaja", "Kastel", "Konkorol", "Konsul", "Koralle", "Kurfurst", "Lowe", "Medusa", "Meteor", "Musketier", "Obelisk", "Onyx", "Paladin", "Parzival", "Pluto", "Saturn", "Tannenberg", "Veteran", "Wotan", "Zentrum"};
             foreach (string item in strArray)
             {
-                this.BlueCallsigns.Add(item);
+                BlueCallsigns.Add(item);
             }
         }
 

@@ -673,7 +673,7 @@ namespace il2dover
 				return "  " + xx + " " + yy + " 38.40";
 			}
 			
-			internal Waypoint(int index, string type, Point2d pt2d, double alt, double speed, string target, string attack)
+			internal Waypoint(int index, string type, Point2d pt2d, double alt, double speed, string target = "", string attack = "")
 			{
 				this.index = index;
 				this.type = type;

@@ -168,7 +168,7 @@ namespace il2dover
             {
                 if (rnd.Next(100) < 33)
                 {
-                    Point2d x2 = new Point2d();
+                    Point2d x2 = new Point2d(0, 0);
                     x2 = calcPos(pos.Pos2d(), 30 + rnd.Next(5), 270.0 - pos.Direction);
                     StationaryPos s = new StationaryPos("AirfieldVehicle", x2.x, x2.y, (double)rnd.Next(360), ap.army);
                     // The key is built from StaticIndex before the increment below, so it matches

@@ -153,7 +153,7 @@ namespace il2dover
                     misStationary.Add("  CamoNet" + StaticIndex++ + " Stationary.Environment.CamoNetAT " +
                     TargetTown.country + " " + p.x.ToString("F2", NumberFormatInfo.InvariantInfo) + " " +
                     p.y.ToString("F2", NumberFormatInfo.InvariantInfo) + " " +
-                    (-(180 + p.d)).ToString("F2", NumberFormatInfo.InvariantInfo));
+                    (-(180 + p.Direction)).ToString("F2", NumberFormatInfo.InvariantInfo));
                     // StaticIndex was already advanced past the camo net, so this key matches the
                     // AT_Gun name written below. For example, with StaticIndex at 5 the net is
                     // CamoNet5, the gun is AT_Gun6, and the index ends at 7.
@@ -172,7 +172,7 @@ namespace il2dover
                     misStationary.Add("  AT_Gun" + StaticIndex++ + type + " " +
                         p.x.ToString("F2", NumberFormatInfo.InvariantInfo) + " " +
                         p.y.ToString("F2", NumberFormatInfo.InvariantInfo) + " " +
-                        (90 - p.d).ToString("F2", NumberFormatInfo.InvariantInfo) + " /timeout 0/radius_hide 1000");
+                        (90 - p.Direction).ToString("F2", NumberFormatInfo.InvariantInfo) + " /timeout 0/radius_hide 1000");
                 }
                 else
                 {
@@ -181,7 +181,7 @@ namespace il2dover
                     misStationary.Add("  CamoNet" + StaticIndex + " Stationary.Environment.CamoNetAT " +
                     TargetTown.country + " " + p.x.ToString("F2", NumberFormatInfo.InvariantInfo) + " " +
                     p.y.ToString("F2", NumberFormatInfo.InvariantInfo) + " " +
-                    (-(180 + p.d)).ToString("F2", NumberFormatInfo.InvariantInfo));
+                    (-(180 + p.Direction)).ToString("F2", NumberFormatInfo.InvariantInfo));
                     StaticIndex++;
                 }
             }
@@ -191,7 +191,7 @@ namespace il2dover
                 misBuildings.Add("  BlastPen" + StaticIndex + " buildings.House$BlastPen04 1 " +
                     p.x.ToString("F2", NumberFormatInfo.InvariantInfo) + " " +
                     p.y.ToString("F2", NumberFormatInfo.InvariantInfo) + " " +
-                    (-(90 + p.d)).ToString("F2", NumberFormatInfo.InvariantInfo));
+                    (-(90 + p.Direction)).ToString("F2", NumberFormatInfo.InvariantInfo));
                     StaticIndex++;
                 bool v = true;
                 CreateHAA(p,this.TargetTown.country, v);

@@ -98,6 +98,120 @@ namespace il2dover
 
         private Aircraft PlayerAircraft;
 
+        // Campaign state ==========================================
+        private Random rnd = new Random();
+        private System.Globalization.CultureInfo enUsCulture = new System.Globalization.CultureInfo("en-US");
+        private DateTime gameDateTime;            // current campaign date and mission time
+        private DateTime dtHighOctane;            // RAF 100 octane fuel available from
+        private DateTime dtBlackWhiteEnd = new DateTime(1940, 6, 6);    // RAF black and white undersides replaced by sky
+        private DateTime dtBlackWhiteRAF = new DateTime(1940, 11, 27);  // RAF black left wing underside back
+        private DateTime dtGreyCamoRAF41 = new DateTime(1941, 8, 15);   // RAF ocean grey day fighter scheme
+        private string PlayerSqnKey = "";         // key of the player squadron
+        private string ReallocToAirportKey = "";  // airport requested by the player in missionlog.txt
+        private string DateLimitAlternative = ""; // phase name after the date limit
+        private string[] DateLimitPhase = new string[3] { "", "", "" };  // phase names after the date limit, by army
+        private string[] slideMain = new string[3] { "", "", "" };       // briefing slides by army
+        private string[] slideThin = new string[3] { "", "", "" };
+        private string Trench6d = "buildings.House$Trench03-D6";
+        private string Trench10d = "buildings.House$Trench03-D10";
+        private string TrenchT = "buildings.House$Trench02-T";
+        private string Trench25m = "buildings.House$Trench00-25";
+        private int DaysPerTurn = 1;
+        private int ProdRAF = 1;                  // aircraft produced per day
+        private int ProdLW = 1;
+        private int StrikeSquadrons = 1;          // strike flights per mission
+        private int MapBadWeather;                // WeatherIndex of bad weather
+        private bool bordersRestored;             // every marker held by its owner
+
+        private List<string> ArmyNone = new List<string>();   // countries by army
+        private List<string> ArmyRed = new List<string>();
+        private List<string> ArmyBlue = new List<string>();
+        private List<Stage> Stages = new List<Stage>();
+        private List<string> InvasionOptions = new List<string>();
+        private List<ArmyUnit> RedArmyUnits = new List<ArmyUnit>();
+        private List<ArmyUnit> BlueArmyUnits = new List<ArmyUnit>();
+        private List<Squadron> Squadrons = new List<Squadron>();
+        private List<Squadron> flyableSqn = new List<Squadron>();   // squadrons listed in cbSquadrons
+        private List<Airport> Airports = new List<Airport>();
+        private List<string> Parkings = new List<string>();         // map parking rows
+        private List<MissionMarker> MissionMarkers = new List<MissionMarker>();
+        private List<StationaryPos> Towns = new List<StationaryPos>();
+        private List<StationaryPos> TownSites = new List<StationaryPos>();
+        private List<StationaryPos> ADSites = new List<StationaryPos>();
+        private List<StationaryPos> ChainHomeRadars = new List<StationaryPos>();
+        private List<StationaryPos> WotanStations = new List<StationaryPos>();
+        private List<StationaryPos> Ports = new List<StationaryPos>();
+        private List<StationaryPos> Industries = new List<StationaryPos>();
+        private List<StationaryPos> SupplySources = new List<StationaryPos>();
+        private List<StationaryPos> FortressPositions = new List<StationaryPos>();
+        private List<StationaryPos> FortressAAsites = new List<StationaryPos>();
+        private List<StationaryPos> AmphPositions = new List<StationaryPos>();
+        private List<StationaryPos> InvasionBarges = new List<StationaryPos>();
+        private List<StationaryPos> ConvoyRouteRed = new List<StationaryPos>();
+        private List<StationaryPos> ConvoyRouteBlue = new List<StationaryPos>();
+        private List<StationaryPos> NavalPositions = new List<StationaryPos>();
+        private List<StationaryPos> ConvoyMission = new List<StationaryPos>();
+        private List<StationaryPos> ReconRoute = new List<StationaryPos>();
+        private List<Ship> StationaryShips = new List<Ship>();
+        private List<Ship> FleetShips = new List<Ship>();
+        private List<Ship> ConvoyShips = new List<Ship>();
+        private List<NavalFleet> NavalFleets = new List<NavalFleet>();
+        private List<Chief> TemplateChiefs = new List<Chief>();
+        private List<Chief> Chiefs = new List<Chief>();
+        private List<CustomChief> TemplateCustomChiefs = new List<CustomChief>();
+        private List<CustomChief> CustomChiefs = new List<CustomChief>();
+        private List<string> templateStaticLines = new List<string>();
+        private List<string> templateBuildings = new List<string>();
+
+        // Mission under construction ==============================
+        private List<AirGroup> AirGroups = new List<AirGroup>();
+        private List<string> targetKeys = new List<string>();
+        private List<string> RedTargets = new List<string>();
+        private List<string> BlueTargets = new List<string>();
+        private List<string> amphKeys = new List<string>();
+        private List<string> activatedAirports = new List<string>();
+        private List<string> populatedAirports = new List<string>();
+        private List<string> misTriggers = new List<string>();
+        private List<string> misActions = new List<string>();
+        private List<string> misStationary = new List<string>();
+        private List<string> misBuildings = new List<string>();
+        private List<string> briefingLines = new List<string>();
+        private List<string> mainEvents = new List<string>();    // recent events for the briefing
+        private List<string> reallocs = new List<string>();      // squadron moves for the briefing
+
+        // Serial pools, filled by LoadSerials
+        private List<string> defaultSerials = new List<string>(), AnsonMkI = new List<string>(), BeaufighterMkI = new List<string>(),
+            Bf109E = new List<string>(), Bf109F = new List<string>(), Bf110 = new List<string>(), BlenheimMkI = new List<string>(),
+            BlenheimMkIV = new List<string>(), BR20Cicogna = new List<string>(), CR42Falco = new List<string>(), DefiantMkI = new List<string>(),
+            Dewo520 = new List<string>(), G50Freccia = new List<string>(), GladiatorMkII = new List<string>(), Ju87B = new List<string>(),
+            KittyhawkMkI = new List<string>(), KittyhawkMkIAUS = new List<string>(), KittyhawkMkINZ = new List<string>(),
+            KittyhawkMkIRCAF = new List<string>(), MartletIII = new List<string>(), MC202Folgore = new List<string>(),
+            SunderlandMkI = new List<string>(), TigerMoth = new List<string>(), TomahawkMkII = new List<string>(), WalrusMkI = new List<string>(),
+            WellingtonMkIa = new List<string>(), WellingtonMkIc = new List<string>(),
+            HurrMkIdec1937 = new List<string>(), HurrMkIfeb1940 = new List<string>(), HurrMkIjul1940 = new List<string>(),
+            HurrMkIjun1940 = new List<string>(), HurrMkImay1940 = new List<string>(), HurrMkInov1939 = new List<string>(),
+            HurrMkIRCAF = new List<string>(), HurrMkIsep1939 = new List<string>(), HurrMkIIAaug1940 = new List<string>(),
+            HurrMkIIAsep1940 = new List<string>(), HurrMkIIBapr1941 = new List<string>(), HurrMkIIBapr1943 = new List<string>(),
+            HurrMkIIBjan1941 = new List<string>(), HurrMkIIBjul1941 = new List<string>(), HurrMkIIBmar1942 = new List<string>(),
+            HurrMkIIBnov1941 = new List<string>(), HurrMkIIBnov1942 = new List<string>(), HurrMkIIBsep1941 = new List<string>(),
+            HurrMkIIBsep1943 = new List<string>(), SpitMkIapr1940 = new List<string>(), SpitMkIaug1940 = new List<string>(),
+            SpitMkIaug1941 = new List<string>(), SpitMkIdec1940 = new List<string>(), SpitMkIjul1940 = new List<string>(),
+            SpitMkIjun1940 = new List<string>(), SpitMkIjun1941 = new List<string>(), SpitMkIpre1940 = new List<string>(),
+            SpitMkIsep1940 = new List<string>(), SpitMkIIaug1940 = new List<string>(), SpitMkIIfeb1941 = new List<string>(),
+            SpitMkIImay1941 = new List<string>(), SpitMkIIsep1940 = new List<string>(), SpitMkIX1943 = new List<string>(),
+            SpitMkIXaug1942 = new List<string>(), SpitMkIXjul1942 = new List<string>(), SpitMkIXnov1942 = new List<string>(),
+            SpitMkV1943 = new List<string>(), SpitMkVapr1942 = new List<string>(), SpitMkVaug1941 = new List<string>(),
+            SpitMkVaug1942 = new List<string>(), SpitMkVdec1941 = new List<string>(), SpitMkVdec1942 = new List<string>(),
+            SpitMkVjan1942 = new List<string>(), SpitMkVjun1941 = new List<string>(), SpitMkVjun1942 = new List<string>(),
+            SpitMkVmar1942 = new List<string>(), SpitMkVmay1942 = new List<string>(), SpitMkVnov1941 = new List<string>(),
+            SpitMkVnov1942 = new List<string>(), SpitMkVoct1941 = new List<string>(), SpitMkVsep1941 = new List<string>(),
+            SpitMkXII = new List<string>();
+
+        public DynamicMissionForm()
+        {
+            InitializeComponent();
+        }
+
         protected override void Dispose(bool disposing)
 		{
             if (disposing && (components != null))
@@ -133,7 +247,7 @@ namespace il2dover
         private System.Windows.Forms.Label lstrikeSqns;
         private System.Windows.Forms.Label ltakeoff;
         private System.Windows.Forms.CheckBox cbUserINI;
-        private System.Windows.Forms.IContainer components;
+        private System.ComponentModel.IContainer components;
 
         #region Windows Form Designer generated code
 
