@@ -30,11 +30,13 @@ namespace il2dover
         this.LoadCallsigns(this.MapName);
         this.LoadSerials();
         // Optional overrides. A failure to read them is ignored, and the template values stay.
+        string continued = "";   // "Continuing …" as ReadDynMisINI shows it
         if (File.Exists(this.DoverFolder + "\\" + this.BattleFile + ".ini"))
         {
           try
           {
             this.ReadDynMisINI();
+            continued = this.lmisFile.Text;
           }
           catch
           {
@@ -133,7 +135,7 @@ namespace il2dover
         {
           // FindIndex gives -1 when the saved squadron is not flyable, which leaves no selection.
           this.cbSquadrons.SelectedIndex = this.flyableSqn.FindIndex((Predicate<Squadron>) (s => s.key.Equals(this.PlayerSqnKey)));
-          this.lmisFile.Text = this.BattleName + ", " + this.BattlePhaseName(squadron1.army) + " " + this.DateToText(this.gameDateTime);
+          this.lmisFile.Text = continued.Length > 0 ? continued : this.BattleName + ", " + this.BattlePhaseName(squadron1.army) + " " + this.DateToText(this.gameDateTime);
         }
       }
       this.bnStart.Text = "Start";

@@ -170,5 +170,76 @@ namespace dynmisDover.Tests
                 Assert.True(attackers[1] > attackers[0]);
             }
         }
+    
+
+        /// <summary>Starts campaign 1 (an air war) with an RAF squadron, stops, and reopens the window on the same folder.</summary>
+        private static Driver Reopened(out DateTime saved)
+        {
+            string folder;
+            using (Driver first = new Driver())
+            {
+                first.Campaign(1);
+                first.Squadron(1);
+                first.Ctl<Button>("bnStart").PerformClick();
+                first.Stop();
+                saved = first.Get<DateTime>("gameDateTime");
+                folder = Path.Combine(Path.GetTempPath(), "dynmis" + Guid.NewGuid().ToString("N"));
+                Directory.Move(first.Folder, folder);
+            }
+            Driver d = new Driver(2, folder);
+            d.Campaign(1);
+            return d;
+        }
+
+        [Fact]
+        public void ReopeningContinuesTheCampaignFromItsIniAndADamagedIniIsIgnored()
+        {
+            DateTime saved;
+            using (Driver d = Reopened(out saved))
+            {
+                Assert.StartsWith("Continuing Battle of Britain, ", d.Ctl<Label>("lmisFile").Text);
+                Assert.Equal(saved.Date, d.Get<DateTime>("gameDateTime").Date);
+                Assert.False(d.Get<bool>("CreateNewMission"));
+                Assert.True(d.Ctl<Button>("bnRestart").Enabled);
+                Assert.Equal(d.Get<string>("PlayerSqnKey"), d.Get<List<DynamicMissionForm.Squadron>>("flyableSqn")[d.Ctl<ComboBox>("cbSquadrons").SelectedIndex].key);
+
+                File.WriteAllText(d.IniFile, "CampaignIndex,x\nGameDateTime,1.January 1941\n");
+                d.Campaign(0);
+                d.Campaign(1);
+                Assert.Equal(new DateTime(1940, 7, 10), d.Get<DateTime>("gameDateTime").Date);
+                Assert.DoesNotContain("Continuing", d.Ctl<Label>("lmisFile").Text);
+            }
+        }
+
+        [Fact]
+        public void RebuildWritesTheSameTurnsMissionAgain()
+        {
+            DateTime saved;
+            using (Driver d = Reopened(out saved))
+            {
+                string log = File.ReadAllText(d.LogFile);
+                File.Delete(d.MissionFile(".mis"));
+                DateTime turn = d.Get<DateTime>("gameDateTime");
+                d.Ctl<Button>("bnRestart").PerformClick();
+                Assert.Contains("  player " + d.Get<string>("PlayerSqnKey"), File.ReadAllText(d.MissionFile(".mis")));
+                Assert.Equal(turn, d.Get<DateTime>("gameDateTime"));
+                Assert.Equal(log, File.ReadAllText(d.LogFile));   // no "New Mission" line
+            }
+        }
+
+        [Fact]
+        public void ResetDeletesTheIniAndLoadsTheCampaignFromItsTemplate()
+        {
+            DateTime saved;
+            using (Driver d = Reopened(out saved))
+            {
+                d.Set("gameDateTime", new DateTime(1940, 8, 20));
+                d.Ctl<Button>("bnReset").PerformClick();
+                Assert.False(File.Exists(d.IniFile));
+                Assert.True(d.Get<bool>("CreateNewMission"));
+                Assert.Equal(new DateTime(1940, 7, 10), d.Get<DateTime>("gameDateTime").Date);
+                Assert.DoesNotContain("Continuing", d.Ctl<Label>("lmisFile").Text);
+            }
+        }
     }
 }
