@@ -32,6 +32,10 @@ public partial class DynamicMissionForm : Form
         Airports.Clear();
         ADSites.Clear();
         Parkings.Clear();
+        Industries.Clear();
+        FortressPositions.Clear();
+        FortressAAsites.Clear();
+        SupplySources.Clear();
         TotalBlueAKills = 0;
         TotalBlueGKills = 0;
         TotalBlueSorties = 0;

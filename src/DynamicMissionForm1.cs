@@ -109,7 +109,7 @@ namespace il2dover
                                     // resetting keys.
                                     targetSqn.inventory -= 1;
                                     foreach (Aircraft ac in targetSqn.aircrafts) {
-                                        if (ac.key.Equals(ak)) {
+                                        if (ac.key.Equals(ak.Split(' ')[0])) {
                                             ac.skin = "REMOVE";
                                             break;
                                         }
@@ -158,7 +158,7 @@ namespace il2dover
                             }
                             
                             // Each destroyed ship pushes dtHighOctane back another 3 days.
-                            if (ak.EndsWith("_Ship")) dtHighOctane = dtHighOctane.AddDays(3);  //extra wait 3 days
+                            if (ak.Split(' ')[0].EndsWith("_Ship")) dtHighOctane = dtHighOctane.AddDays(3);  //extra wait 3 days
                         }
                         // When the log holds several requests, only the last one is kept.
                         if (s.ToLower().Contains("reallocrequest:")) ReallocToAirportKey = s.Substring(s.IndexOf(":") + 2);

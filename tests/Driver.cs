@@ -109,14 +109,19 @@ namespace dynmisDover.Tests
             Application.DoEvents();
         }
 
-        /// <summary>Has bgW_Completed score a mission whose log holds these lines.</summary>
-        internal void Score(params string[] lines)
+        /// <summary>
+        /// Has bgW_Completed score a mission whose log holds these lines; returns what Start reads
+        /// then ("Start" once the campaign is won).
+        /// </summary>
+        internal string Score(params string[] lines)
         {
             File.AppendAllText(LogFile, "DynMis start\n" + string.Join("\n", lines) + "\nDynMis stop\n");
             Set("missionEnd", true);
             Ctl<Button>("bnStart").Text = "Stop";
             Call("bgW_Completed", null, null);
+            string start = Ctl<Button>("bnStart").Text;
             Stop();
+            return start;
         }
 
         public void Dispose()
