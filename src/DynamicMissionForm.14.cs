@@ -399,6 +399,7 @@ public partial class DynamicMissionForm : Form
     /// defaults.
     /// </summary>
     private string DefaultSkins(string type, string sqnName) {
+        type = type.Substring(type.LastIndexOf('.') + 1);   // the class without "Aircraft."
         String skinFolder = DoverFolder + @"\PaintSchemes\Skins\" + type;
 
         if (MapName.StartsWith("Land$English_Channel")) {

@@ -395,10 +395,10 @@ namespace il2dover
             if (this.gameDateTime.Year > 1939 && this.gameDateTime.Month > 10)
             {
               string classAir = sqn.classAir;
-              string str = classAir;
+              string str = classAir.Substring(classAir.LastIndexOf('.') + 1);
               if (classAir != null && (str == "HurricaneMkI_dH5-20" || str == "HurricaneMkI_dH5-20_100oct" || (str == "HurricaneMkI" || str == "HurricaneMkI_100oct")))
               {
-                sqn.classAir = "HurricaneMkI_FB";
+                sqn.classAir = "Aircraft.HurricaneMkI_FB";
                 sqn.type = PlaneType.FIGHTERBOMBER;
               }
             }
@@ -412,8 +412,7 @@ namespace il2dover
             // loop, because removing from Squadrons while enumerating it would throw.
             foreach (Squadron squadron in this.Squadrons.FindAll((Predicate<Squadron>) (s => s.key.Equals(sqn.key) && s.InServiceDate < sqn.InServiceDate)))
               squadron.skin = "REMOVE";
-            // This looks for any marked squadron in the whole list, not only ones with this key.
-            bool flag = this.Squadrons.Exists((Predicate<Squadron>) (s => s.skin.Equals("REMOVE")));
+            bool flag = this.Squadrons.Exists((Predicate<Squadron>) (s => s.key.Equals(sqn.key) && s.skin.Equals("REMOVE")));
             if (sqn.army == this.PlayerArmy)
             {
               if (flag)

@@ -22,6 +22,7 @@ namespace dynmisDover.Tests
         internal readonly DynamicMissionForm Form;
         internal readonly string Folder;
         internal readonly List<string> MessageBoxes = new List<string>();
+        internal int[] Scores;   // red and blue points of the mission last scored
         private readonly System.Windows.Forms.Timer watchdog = new System.Windows.Forms.Timer();
 
         internal Driver(int seed = 1, string folder = null)
@@ -74,11 +75,11 @@ namespace dynmisDover.Tests
 
         internal void Campaign(int index) { Ctl<ComboBox>("cbTemplates").SelectedIndex = index; }
 
-        /// <summary>Chooses the first flyable squadron of the army and returns its key.</summary>
-        internal string Squadron(int army)
+        /// <summary>Chooses the first flyable squadron of the army (and class) and returns its key.</summary>
+        internal string Squadron(int army, string classAir = "")
         {
             List<DynamicMissionForm.Squadron> flyable = Get<List<DynamicMissionForm.Squadron>>("flyableSqn");
-            int i = flyable.FindIndex(s => s.army == army);
+            int i = flyable.FindIndex(s => s.army == army && s.classAir.Contains(classAir));
             Ctl<ComboBox>("cbSquadrons").SelectedIndex = i;
             return flyable[i].key;
         }
@@ -119,6 +120,7 @@ namespace dynmisDover.Tests
             Set("missionEnd", true);
             Ctl<Button>("bnStart").Text = "Stop";
             Call("bgW_Completed", null, null);
+            Scores = new[] { Get<int>("RedScore"), Get<int>("BlueScore") };
             string start = Ctl<Button>("bnStart").Text;
             Stop();
             return start;

@@ -117,9 +117,11 @@ namespace dynmisDover.Tests
             using (Driver d = new Driver())
             {
                 File.WriteAllText(Path.Combine(d.Folder, "user.ini"), "[rts]\n  mouse 1\n");
+                Directory.CreateDirectory(Path.Combine(d.Folder, "PaintSchemes", "Skins", "HurricaneMkI_100oct"));
+                File.WriteAllText(Path.Combine(d.Folder, "PaintSchemes", "Skins", "HurricaneMkI_100oct", "Type_B.jpg"), "");
                 d.Ctl<CheckBox>("cbUserINI").Checked = true;
                 d.Campaign(1);
-                d.Squadron(1);
+                d.Squadron(1, "Hurricane");
                 d.Ctl<Button>("bnStart").PerformClick();
                 d.Stop();
                 DynamicMissionForm.Aircraft player = d.Get<DynamicMissionForm.Aircraft>("PlayerAircraft");
@@ -128,7 +130,8 @@ namespace dynmisDover.Tests
                 Assert.True(section > 1);
                 Assert.Contains("  serialNumber " + player.serial, user.Skip(section));
                 Assert.Contains(user.Skip(section), l => l.StartsWith("  aging "));
-                Assert.Contains(user.Skip(section), l => l.StartsWith("  skin "));
+                Assert.Contains("  skin " + player.skin, user.Skip(section));
+                Assert.Contains(player.skin, new[] { "Type_A.jpg", "Type_B.jpg" });   // the game's skin of a 1940 Hurricane
                 Assert.Equal("[rts]\n  mouse 1\n", File.ReadAllText(Path.Combine(d.Folder, "backup_user.ini")));
             }
         }
