@@ -75,6 +75,17 @@ namespace dynmisDover.Tests
 
         internal void Campaign(int index) { Ctl<ComboBox>("cbTemplates").SelectedIndex = index; }
 
+        /// <summary>A campaign whose first mission was started and stopped again.</summary>
+        internal static Driver Started(int campaign, int army)
+        {
+            Driver d = new Driver();
+            d.Campaign(campaign);
+            d.Squadron(army);
+            d.Ctl<Button>("bnStart").PerformClick();
+            d.Stop();
+            return d;
+        }
+
         /// <summary>Chooses the first flyable squadron of the army (and class) and returns its key.</summary>
         internal string Squadron(int army, string classAir = "")
         {

@@ -48,12 +48,8 @@ namespace dynmisDover.Tests
         [Fact]
         public void AGroundWarEndsWhenTheWinnerTakesTheLastTargetMarker()
         {
-            using (Driver d = new Driver())
+            using (Driver d = Driver.Started(2, 2))
             {
-                d.Campaign(2);
-                d.Squadron(2);
-                d.Ctl<Button>("bnStart").PerformClick();
-                d.Stop();
                 int turns = 0;
                 while (d.Score("PlayerWasAirborne", "destroyedActor: Tobruk_RAF_F_33Sqn.000 == 1") == "Stop") Assert.True(++turns < 10);
                 Assert.Equal("Start", d.Ctl<Button>("bnStart").Text);
@@ -68,14 +64,11 @@ namespace dynmisDover.Tests
         [Fact]
         public void AnAirWarRunsPastItsDateLimit()
         {
-            using (Driver d = new Driver())
+            using (Driver d = Driver.Started(1, 1))
             {
-                d.Campaign(1);
-                d.Squadron(1);
-                d.Ctl<Button>("bnStart").PerformClick();
-                d.Stop();
                 DateTime limit = d.Get<DateTime>("AirWarDateLimit");
                 d.Set("gameDateTime", limit.AddHours(-10));
+                d.Set("DaysPerTurn", 3);
                 Assert.Equal("Stop", d.Score("PlayerWasAirborne"));
                 Assert.Equal(limit.Date, d.Get<DateTime>("gameDateTime").Date);
                 Assert.Equal("Stop", d.Score("PlayerWasAirborne"));

@@ -19,17 +19,6 @@ namespace dynmisDover.Tests
     {
         private static string Lines(params string[] lines) { return string.Join(Environment.NewLine, lines); }
 
-        /// <summary>A campaign whose first mission was started and stopped again.</summary>
-        private static Driver Started(int campaign, int army)
-        {
-            Driver d = new Driver();
-            d.Campaign(campaign);
-            d.Squadron(army);
-            d.Ctl<Button>("bnStart").PerformClick();
-            d.Stop();
-            return d;
-        }
-
         // ---------------- geometry and dates ----------------
 
         [Fact]
@@ -101,11 +90,12 @@ namespace dynmisDover.Tests
             "[AirGroups]|  BoB_RAF_F_85Sqn.01|  BoB_LW_KG2_I.07|" +
             "[BoB_RAF_F_85Sqn.01]|  Class Aircraft.HurricaneMkI_100oct|  Fuel 14|[BoB_RAF_F_85Sqn.01_Way]|  NORMFLY 270100 219100 4002.01 480|" +
             "[BoB_LW_KG2_I.07]|  Class Aircraft.Do-17Z-2|  Fuel 11|  Skill 0.7|[BoB_LW_KG2_I.07_Way]|  NORMFLY 266100 92100 4107.01 410|" +
-            "[FrontMarker]|  FrontMarker1 281500 216500 1|  FrontMarker2 268500 97500 2|  FrontMarker3 200000 300000 1|" +
+            "[FrontMarker]|  FrontMarker1 281500 216500 1|  FrontMarker2 268500 97500 2|  FrontMarker3 281000 232000 1|" +
             "[Trigger]|  Dover TPassThrough 3 281000 216000 3000|  Abbeville TPassThrough 3 268000 97000 3000|  Calais TPassThrough 3 301000 178000 3000|" +
             "[Stationary]|  Static0 Stationary.Radar.EnglishRadar3 gb 271500 217500 0|" +
             "  Static1 Stationary.Environment.PortCrane1_FRA1 de 300000 180000 0|  Static2 Stationary.Environment.PortCrane1_FRA1 fr 300000 181000 0|" +
             "  Static3 Artillery.Flak37 de 268600 97400 0|  Static4 Artillery.Bofors gb 270300 218700 45|" +
+            "  Static5 Stationary.Industrial.Oxygen_Facility gb 229000 240000 0|  Static6 Stationary.Environment.CamoNetAT de 268000 96000 0|" +
             "[CustomChiefs]|  Supply_de Vehicle.custom_chief_emb_01|[Supply_de]|  Vehicle.Opel_Blitz_cargo de|" +
             "[Chiefs]|  0_Chief Armor.Pz_IIIF de /num_units 3|  1_Chief Supply_de de /num_units 4|  2_Chief Vehicle.MG_TA nn|" +
             "[2_Chief_Road]|  260000 90000 38.40  0 2 4.17|  S 0 0 0|  268200 96800 38.40  0 0 4.17|" +
@@ -117,6 +107,9 @@ namespace dynmisDover.Tests
             using (Driver d = new Driver())
             {
                 d.Call("ReadTemplate", MiniTemplate.Replace("|", Environment.NewLine));
+                d.Call("ReadTemplate", MiniTemplate.Replace("|", Environment.NewLine));   // read again, nothing doubles
+                Assert.Single(d.Get<List<StationaryPos>>("Industries"));
+                Assert.Single(d.Get<List<StationaryPos>>("FortressPositions"));
                 Assert.Equal("Land$English_Channel_1940", d.Get<string>("MapName"));
                 Assert.Equal(4, d.Get<int>("MapBadWeather"));
                 Assert.Equal(new[] { "gb", "pl" }, d.Get<List<string>>("ArmyRed"));
@@ -240,7 +233,7 @@ namespace dynmisDover.Tests
         [Fact]
         public void TheSavedCampaignReadsBackAsItWasWritten()
         {
-            using (Driver d = Started(1, 1))
+            using (Driver d = Driver.Started(1, 1))
             {
                 List<Squadron> squadrons = d.Get<List<Squadron>>("Squadrons");
                 Squadron kg = squadrons.First(s => s.key.StartsWith("BoB_LW_KG2"));
@@ -387,18 +380,18 @@ namespace dynmisDover.Tests
         [Fact]
         public void KillsCountForTheSideThatMadeThem()
         {
-            using (Driver d = Started(1, 1))
+            using (Driver d = Driver.Started(1, 1))
             {
                 string lost = KeyOfAircraftInTheAir(d, 2);
                 Squadron owner = d.Get<List<Squadron>>("Squadrons").First(s => s.aircrafts.Any(a => a.key == lost));
                 string serial = owner.aircrafts.First(a => a.key == lost).serial;
                 int inventory = owner.inventory;
                 DateTime octane = d.Get<DateTime>("dtHighOctane");
-                d.Score("PlayerWasAirborne", "destroyedActor: " + lost + " == 2", "destroyedActor: " + KeyOfAircraftInTheAir(d, 1) + " == 1",
+                d.Score("PlayerWasAirborne", "destroyedActor: " + lost + " == 2", "destroyedActor: BoB_LW_JG3_I.011 == 2", "destroyedActor: " + KeyOfAircraftInTheAir(d, 1) + " == 1",
                     "destroyedActor: AAAGun2 = de", "destroyedActor: 12_Ship == 2", "destroyedActor: StatVeh3 == 1", "destroyedActor: Tree1 == 0");
-                Assert.Equal(new[] { 1, 1, 2, 1 }, new[] { d.Get<int>("RedAKills"), d.Get<int>("BlueAKills"), d.Get<int>("RedGKills"), d.Get<int>("BlueGKills") });
-                Assert.Equal(new[] { 1, 1, 2, 1 }, new[] { d.Get<int>("TotalRedAKills"), d.Get<int>("TotalBlueAKills"), d.Get<int>("TotalRedGKills"), d.Get<int>("TotalBlueGKills") });
-                Assert.Equal(new[] { 2 + 2, 2 + 1 }, d.Scores);
+                Assert.Equal(new[] { 2, 1, 2, 1 }, new[] { d.Get<int>("RedAKills"), d.Get<int>("BlueAKills"), d.Get<int>("RedGKills"), d.Get<int>("BlueGKills") });
+                Assert.Equal(new[] { 2, 1, 2, 1 }, new[] { d.Get<int>("TotalRedAKills"), d.Get<int>("TotalBlueAKills"), d.Get<int>("TotalRedGKills"), d.Get<int>("TotalBlueGKills") });
+                Assert.Equal(new[] { 4 + 2, 2 + 1 }, d.Scores);
                 Assert.Equal(inventory - 1, owner.inventory);
                 Assert.DoesNotContain(owner.aircrafts, a => a.serial == serial);   // removed before the next mission
                 Assert.Equal(octane.AddDays(3), d.Get<DateTime>("dtHighOctane"));   // a ship was sunk
@@ -409,7 +402,7 @@ namespace dynmisDover.Tests
         [Fact]
         public void BombsReconAndTheLandingAddPoints()
         {
-            using (Driver d = Started(1, 2))
+            using (Driver d = Driver.Started(1, 2))
             {
                 StationaryPos target = d.Get<List<StationaryPos>>("Ports").First(p => p.army == 1);
                 d.Set("spTarget", target);
@@ -429,7 +422,7 @@ namespace dynmisDover.Tests
         public void ABreakthroughNeedsMoreThanTenPointsAndMoreThanDouble()
         {
             foreach (int blueKills in new[] { 3, 2 })
-                using (Driver d = Started(2, 1))
+                using (Driver d = Driver.Started(2, 1))
                 {
                     int red = RedMarkers(d);
                     List<string> log = new List<string> { "PlayerWasAirborne" };
@@ -446,7 +439,7 @@ namespace dynmisDover.Tests
         public void ATieGoesToEitherSide()
         {
             int red = 0, blue = 0;
-            using (Driver d = Started(1, 1))
+            using (Driver d = Driver.Started(1, 1))
                 for (int seed = 0; seed < 12; seed++)
                 {
                     d.Set("rnd", new Random(seed));
@@ -461,7 +454,7 @@ namespace dynmisDover.Tests
         [Fact]
         public void ATurnMovesTheDateProducesAndRepairsAndWithoutTakeOffIsFlownAgain()
         {
-            using (Driver d = Started(1, 1))
+            using (Driver d = Driver.Started(1, 1))
             {
                 DateTime day = d.Get<DateTime>("gameDateTime");
                 d.Score("PlayerLandedAt 1 2");   // never took off
@@ -494,7 +487,7 @@ namespace dynmisDover.Tests
         [Fact]
         public void HalfDayTurnsGoFromMorningToAfternoonToTheNextMorning()
         {
-            using (Driver d = Started(1, 1))
+            using (Driver d = Driver.Started(1, 1))
             {
                 d.Set("DaysPerTurn", 0);
                 DateTime day = d.Get<DateTime>("gameDateTime").Date;
@@ -518,7 +511,7 @@ namespace dynmisDover.Tests
         [Fact]
         public void ANewFrontLineHandsAirfieldsOverAndMovesTheirSquadrons()
         {
-            using (Driver d = Started(1, 1))
+            using (Driver d = Driver.Started(1, 1))
             {
                 Squadron hawkinge = d.Get<List<Squadron>>("Squadrons").First(s => s.army == 1 && s.Airfield.key == "Hawkinge");
                 foreach (MissionMarker m in d.Get<List<MissionMarker>>("MissionMarkers").Where(m => m.name == "Dover" || m.name == "Folkstone" || m.name == "Canterbury"))
@@ -535,7 +528,7 @@ namespace dynmisDover.Tests
         [Fact]
         public void NewSquadronsArriveOrReplaceTheOlderOnesOfTheirKey()
         {
-            using (Driver d = Started(1, 1))
+            using (Driver d = Driver.Started(1, 1))
             {
                 List<Squadron> squadrons = d.Get<List<Squadron>>("Squadrons");
                 Squadron old = squadrons.First(s => s.army == 1 && s.classAir == "Aircraft.SpitfireMkI");
@@ -570,7 +563,7 @@ namespace dynmisDover.Tests
         [Fact]
         public void TheNextTargetIsANearEnemyMarkerAndNoneLeftWinsTheCampaign()
         {
-            using (Driver d = Started(2, 1))   // Compass: the Allies attack Sidi Barrani
+            using (Driver d = Driver.Started(2, 1))   // Compass: the Allies attack Sidi Barrani
             {
                 List<MissionMarker> markers = d.Get<List<MissionMarker>>("MissionMarkers");
                 MissionMarker sidiBarrani = d.Get<MissionMarker>("mmTarget");
@@ -598,7 +591,7 @@ namespace dynmisDover.Tests
         [Fact]
         public void AnAirWarIsNotWonByTheFrontWhileItsBordersStand()
         {
-            using (Driver d = Started(1, 1))
+            using (Driver d = Driver.Started(1, 1))
             {
                 Assert.False((bool)d.Call("CheckNextTargetForCampaignVictory"));
                 Assert.Null(d.Get<MissionMarker>("mmTarget"));
