@@ -171,7 +171,7 @@ namespace il2dover
             // "Default" is used only for the briefing text. user.ini receives PlayerAircraft.skin
             // as it stands, even when empty.
             if (playerSkin.Length == 0) playerSkin = "Default";
-            // For every army but 2 the tail number is the Alphabet entry at index bort. For army 2
+            // For every army but 2 the tail number is the abc entry at index bort. For army 2
             // it is the number itself.
             if(PlayerArmy != 2) briefingLines.Add("set tailnumber '" + abc[PlayerAircraft.bort].ToString() + "' (or empty), serialno. '" + PlayerAircraft.serial + "', skin '" + playerSkin + "'");
             else briefingLines.Add("set tailnumber '" + PlayerAircraft.bort.ToString() + "' (or empty), serialno. '" + PlayerAircraft.serial + "', skin '" + playerSkin + "'");

@@ -142,8 +142,8 @@ namespace il2dover
             if (strSkin.Length == 0)
                 strSkin = "Default";
                 
-            // Alphabet[bort] is evaluated for both armies before line 142 overwrites it, so bort
-            // must be a valid Alphabet index even for army 2.
+            // abc[bort] is evaluated for both armies before line 142 overwrites it, so bort
+            // must be a valid abc index even for army 2.
             string strTail = "set tailnumber '" + abc[PlayerAircraft.bort] + "' (or empty), serialno. '" + PlayerAircraft.serial + "', skin '" + strSkin + "'";
             
             if (PlayerArmy == 2) strTail = "set tailnumber '" + PlayerAircraft.bort.ToString() + "' (or empty), serialno. '" + PlayerAircraft.serial + "', skin '" + strSkin + "'";

@@ -152,6 +152,14 @@ namespace dynmisDover.Tests
             {
                 d.Campaign(1);
                 d.Squadron(1);
+                d.Ctl<ComboBox>("cboxTakeoff").SelectedItem = "Runway";
+                d.Call("CreateMission", true);
+                Assert.DoesNotContain("SetOnPark", PlayerGroup(d));
+                Assert.Contains("  TAKEOFF ", PlayerGroup(d));
+                d.Ctl<ComboBox>("cboxTakeoff").SelectedItem = "Parking Cold";
+                d.Call("CreateMission", true);
+                Assert.Contains("  SetOnPark 1", PlayerGroup(d));
+                Assert.DoesNotContain("Scramble", PlayerGroup(d));
                 d.Ctl<ComboBox>("cboxTakeoff").SelectedItem = "Parking Hot";
                 d.Call("CreateMission", true);
                 Assert.Contains("  SetOnPark 1", PlayerGroup(d));
