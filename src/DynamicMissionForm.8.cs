@@ -76,6 +76,7 @@ namespace il2dover
             }
             int total = Math.Min(prefQty, sqn.inventory);
             prefQty = total;
+            maxSlots = Math.Min(maxSlots, total);   // no flight larger than the planes there are
             if (sqn.army == 1) TotalRedSorties += total;
             else TotalBlueSorties += total;
             string[] skinS = { "", "", "", "" };

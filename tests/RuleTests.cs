@@ -370,6 +370,26 @@ namespace dynmisDover.Tests
             }
         }
 
+        [Fact]
+        public void AnAirGroupFliesNoMorePlanesThanItsSquadronHas()
+        {
+            using (Driver d = Driver.Started(1, 2))
+            {
+                Squadron blenheims = d.Get<List<Squadron>>("Squadrons").First(s => s.key.StartsWith("BoB_RAF_B_107Sqn"));
+                blenheims.inventory = 4;
+                blenheims.aircrafts.RemoveRange(4, blenheims.aircrafts.Count - 4);
+                blenheims.flights = 0;
+                DynamicMissionForm.AirGroup ag = (DynamicMissionForm.AirGroup)d.Call("CreateAirgroup", blenheims, "GATTACK_POINT", new Point2d(300000, 180000), 1000.0, new string[0], 4);
+                Assert.Equal(4, ag.planes);
+                Assert.Equal("1 2 3 4", ag.flight0);
+                blenheims.inventory = 12;
+                d.Call("UpdateSerials", blenheims);
+                blenheims.flights = 0;
+                ag = (DynamicMissionForm.AirGroup)d.Call("CreateAirgroup", blenheims, "GATTACK_POINT", new Point2d(300000, 180000), 1000.0, new string[0], 9);
+                Assert.Equal(new[] { "1 2 3 4 5 6 7 8 9 10", "" }, new[] { ag.flight0, ag.flight1 });   // a bomber flight holds ten
+            }
+        }
+
         // ---------------- log scoring ----------------
 
         private static string KeyOfAircraftInTheAir(Driver d, int army)
