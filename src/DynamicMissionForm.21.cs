@@ -108,10 +108,6 @@ namespace il2dover
                         "Marck,307000,180000,900,2", "Guines,296000,168000,700,1", "Audembert,288000,171000,700,1",
                         "Desvres,287000,142000,700,1", "St_Omer,316000,146000,1000,2", "Le_Touquet,281000,122000,800,1",
                         "Abbeville,266000,92000,1000,2", "Arras,332000,88000,900,2", "Amiens,284000,55000,900,2" });
-                    foreach (string key in new string[] { "Ford", "Tangmere", "Kenley", "Biggin_Hill", "Wilmington", "Littlestone", "Lympne",
-                        "Hawkinge", "Detling", "Eastchurch", "Manston", "Rochford", "Hornchurch",
-                        "Marck", "Guines", "Audembert", "Desvres", "St_Omer", "Le_Touquet", "Abbeville", "Arras", "Amiens" })
-                        AddParkings(key, airfields);
                     break;
                 case "tobruk:Land$Tobruk":
                     airfields.AddRange(new string[] {
@@ -121,22 +117,17 @@ namespace il2dover
                         "Capuzzo,210000,280000,900,1", "Sidi_Azeiz,196000,266000,900,2", "Sollum,226000,292000,800,1",
                         "Sidi_Barrani,300000,300000,1000,2", "Buq_Buq,266000,298000,800,1", "Maaten_Bagush,356000,292000,1200,3",
                         "Sofafi,272000,256000,800,1" });
-                    foreach (string key in new string[] { "Gazala", "Tmimi", "Acroma", "Tobruk", "El_Adem", "Gambut", "Sidi_Rezegh",
-                        "Bir_Hakeim", "Menastir", "Capuzzo", "Sidi_Azeiz", "Sollum", "Sidi_Barrani", "Buq_Buq", "Maaten_Bagush", "Sofafi" })
-                        AddParkings(key, airfields);
                     break;
+            }
+            // four parkings in a line beside each airfield's centre
+            foreach (string row in airfields)
+            {
+                string[] f = row.Split(',');
+                for (int i = 0; i < 4; i++)
+                    Parkings.Add(f[0] + "," + (int.Parse(f[1]) + 150 + 25 * i) + "," + (int.Parse(f[2]) + 150) + ",90");
             }
             ParseAirfields(airfields);
             ParseParkings(Parkings);
-        }
-
-        // four parking rows in a line beside the airfield centre
-        private void AddParkings(string key, List<string> airfields)
-        {
-            string[] row = airfields.Find(a => a.StartsWith(key + ",")).Split(',');
-            double x = double.Parse(row[1]), y = double.Parse(row[2]);
-            for (int i = 0; i < 4; i++)
-                Parkings.Add(key + "," + (x + 150 + 25 * i).ToString() + "," + (y + 150).ToString() + ",90");
         }
     }
 }

@@ -152,23 +152,25 @@ namespace dynmisDover.Tests
             {
                 d.Campaign(1);
                 d.Squadron(1);
-                d.Ctl<ComboBox>("cboxTakeoff").SelectedItem = "Runway";
-                d.Call("CreateMission", true);
-                Assert.DoesNotContain("SetOnPark", PlayerGroup(d));
-                Assert.Contains("  TAKEOFF ", PlayerGroup(d));
-                d.Ctl<ComboBox>("cboxTakeoff").SelectedItem = "Parking Cold";
-                d.Call("CreateMission", true);
-                Assert.Contains("  SetOnPark 1", PlayerGroup(d));
-                Assert.DoesNotContain("Scramble", PlayerGroup(d));
-                d.Ctl<ComboBox>("cboxTakeoff").SelectedItem = "Parking Hot";
-                d.Call("CreateMission", true);
-                Assert.Contains("  SetOnPark 1", PlayerGroup(d));
-                Assert.Contains("  Scramble 1", PlayerGroup(d));
-                Assert.Contains("  TAKEOFF ", PlayerGroup(d));
-                d.Ctl<ComboBox>("cboxTakeoff").SelectedItem = "Airstart";
-                d.Call("CreateMission", true);
-                Assert.DoesNotContain("SetOnPark", PlayerGroup(d));
-                Assert.DoesNotContain("TAKEOFF", PlayerGroup(d));
+                Func<string, string> flown = takeoff =>
+                {
+                    d.Ctl<ComboBox>("cboxTakeoff").SelectedItem = takeoff;
+                    d.Call("CreateMission", true);
+                    return PlayerGroup(d);
+                };
+                string group = flown("Runway");
+                Assert.DoesNotContain("SetOnPark", group);
+                Assert.Contains("  TAKEOFF ", group);
+                group = flown("Parking Cold");
+                Assert.Contains("  SetOnPark 1", group);
+                Assert.DoesNotContain("Scramble", group);
+                group = flown("Parking Hot");
+                Assert.Contains("  SetOnPark 1", group);
+                Assert.Contains("  Scramble 1", group);
+                Assert.Contains("  TAKEOFF ", group);
+                group = flown("Airstart");
+                Assert.DoesNotContain("SetOnPark", group);
+                Assert.DoesNotContain("TAKEOFF", group);
 
                 int[] attackers = new int[2];
                 foreach (int flights in new int[] { 1, 5 })

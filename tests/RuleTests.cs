@@ -176,11 +176,11 @@ namespace dynmisDover.Tests
             using (Driver d = new Driver())
             {
                 object[] args = { "  3_Chief Armor.Pz_IIIF de /sleep 3725/num_units 4", 0, 0, 1 };
-                typeof(DynamicMissionForm).GetMethod("ParseAwesomeStructure", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(d.Form, args);
+                d.Call("ParseAwesomeStructure", args);   // ref values come back in args
                 Assert.Equal(62, args[1]);
                 Assert.Equal(4, args[3]);
                 args = new object[] { "  3_Chief Armor.Pz_IIIF de", 5, 6, 1 };
-                typeof(DynamicMissionForm).GetMethod("ParseAwesomeStructure", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(d.Form, args);
+                d.Call("ParseAwesomeStructure", args);   // ref values come back in args
                 Assert.Equal(new object[] { 5, 6, 1 }, args.Skip(1));
             }
         }
@@ -341,7 +341,7 @@ namespace dynmisDover.Tests
                 Airport ap = new Airport("Far");
                 s.SetAirfield(ap);
                 object[] args = { s, DynamicMissionForm.LoadoutType.Bomb, "", "" };
-                Func<bool> loadout = () => (bool)typeof(DynamicMissionForm).GetMethod("GetLoadout", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(d.Form, args);
+                Func<bool> loadout = () => (bool)d.Call("GetLoadout", args);
                 ap.offmap = 1100;
                 Assert.True(loadout());
                 Assert.NotEqual("", args[2]);
