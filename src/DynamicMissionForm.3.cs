@@ -40,6 +40,11 @@ namespace il2dover
           }
           catch
           {
+            // The .ini may be read only in part, so the campaign is loaded from its template again.
+            this.CreateNewMission = true;
+            this.ReadBriefing(DynamicMissionForm.BriefingList[this.cbTemplates.SelectedIndex]);
+            this.ReadTemplate(DynamicMissionForm.CampaignList[this.cbTemplates.SelectedIndex]);
+            this.dtHighOctane = this.gameDateTime;
           }
         }
         if (this.MapName.Contains("English_Channel_1940"))

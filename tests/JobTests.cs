@@ -216,10 +216,11 @@ namespace dynmisDover.Tests
                 Assert.True(d.Ctl<Button>("bnRestart").Enabled);
                 Assert.Equal(d.Get<string>("PlayerSqnKey"), d.Get<List<DynamicMissionForm.Squadron>>("flyableSqn")[d.Ctl<ComboBox>("cbSquadrons").SelectedIndex].key);
 
-                File.WriteAllText(d.IniFile, "CampaignIndex,x\nGameDateTime,1.January 1941\n");
+                File.WriteAllText(d.IniFile, "CampaignIndex,1\nGameDateTime,garbage\n");
                 d.Campaign(0);
                 d.Campaign(1);
                 Assert.Equal(new DateTime(1940, 7, 10), d.Get<DateTime>("gameDateTime").Date);
+                Assert.True(d.Get<bool>("CreateNewMission"));
                 Assert.DoesNotContain("Continuing", d.Ctl<Label>("lmisFile").Text);
             }
         }
