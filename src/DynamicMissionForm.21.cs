@@ -72,7 +72,6 @@ namespace il2dover
         private void bnReset_Click(object sender, EventArgs e)
         {
             File.Delete(DoverFolder + "\\" + BattleFile + ".ini");
-            CreateNewMission = true;
             cbTemplates_SelectedIndexChanged(sender, e);
         }
 

@@ -31,6 +31,7 @@ namespace il2dover
         this.LoadSerials();
         // Optional overrides. A failure to read them is ignored, and the template values stay.
         string continued = "";   // "Continuing …" as ReadDynMisINI shows it
+        this.CreateNewMission = true;   // unless the .ini is read
         if (File.Exists(this.DoverFolder + "\\" + this.BattleFile + ".ini"))
         {
           try
@@ -41,7 +42,7 @@ namespace il2dover
           catch
           {
             // The .ini may be read only in part, so the campaign is loaded from its template again.
-            this.CreateNewMission = true;
+            this.CreateNewMission = true;   // ReadDynMisINI set it false before it failed
             this.ReadBriefing(DynamicMissionForm.BriefingList[this.cbTemplates.SelectedIndex]);
             this.ReadTemplate(DynamicMissionForm.CampaignList[this.cbTemplates.SelectedIndex]);
             this.dtHighOctane = this.gameDateTime;

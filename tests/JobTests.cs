@@ -218,6 +218,7 @@ namespace dynmisDover.Tests
 
                 File.WriteAllText(d.IniFile, "CampaignIndex,1\nGameDateTime,garbage\n");
                 d.Campaign(0);
+                Assert.True(d.Get<bool>("CreateNewMission"));
                 d.Campaign(1);
                 Assert.Equal(new DateTime(1940, 7, 10), d.Get<DateTime>("gameDateTime").Date);
                 Assert.True(d.Get<bool>("CreateNewMission"));
