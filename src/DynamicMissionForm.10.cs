@@ -111,9 +111,9 @@ namespace il2dover
                                 };
                         foreach (string s in gsStationary)
                         {
-                            // These sit at fixed angles of 0, 90, 180 and 270 from pt2a at radius
-                            // 8; only their headings follow dir.
-                            Point2d gen = calcPos(pt2a, 8, 90 * counter++);
+                            // These sit at right angles to each other from pt2a at radius 8, turned
+                            // by dir like the rest of the site.
+                            Point2d gen = calcPos(pt2a, 8, dir + 90 * counter++);
                             misStationary.Add("  Support" + (StaticIndex++) + s + " " + gen.x.ToString("F2", NumberFormatInfo.InvariantInfo) + " " + gen.y.ToString("F2", NumberFormatInfo.InvariantInfo) + " " + (90 - dir).ToString("F2", NumberFormatInfo.InvariantInfo) + " /timeout 0/radius_hide 0");
                         }
                     }

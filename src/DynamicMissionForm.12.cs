@@ -381,8 +381,8 @@ namespace il2dover
 
             double power = 3 * rnd.NextDouble();
             double power0 = rnd.Next(360);
-            double windX = power * Math.Cos(power0);
-            double windY = power * Math.Sin(power0);
+            double windX = power * Math.Cos(power0 * Math.PI / 180);
+            double windY = power * Math.Sin(power0 * Math.PI / 180);
             lines.Add("[GlobalWind_0]");
             lines.Add("  Power " + windX.ToString("F3", NumberFormatInfo.InvariantInfo) + " " + windY.ToString("F3", NumberFormatInfo.InvariantInfo) + " 0.000");
             lines.Add("  BottomBound 0.00");
@@ -393,8 +393,8 @@ namespace il2dover
             // All three layers share the same power. Only the angle argument grows by 0 to 14 per
             // layer.
             power0 += rnd.Next(15);
-            windX = power * Math.Cos(power0 % 360);
-            windY = power * Math.Sin(power0 % 360);
+            windX = power * Math.Cos(power0 % 360 * Math.PI / 180);
+            windY = power * Math.Sin(power0 % 360 * Math.PI / 180);
             lines.Add("[GlobalWind_1]");
             lines.Add("  Power " + windX.ToString("F3", NumberFormatInfo.InvariantInfo) + " " + windY.ToString("F3", NumberFormatInfo.InvariantInfo) + " 0.000");
             // Each layer's bottom sits 50 below the layer beneath's top (cloudsHeight - 50, then
@@ -405,8 +405,8 @@ namespace il2dover
             lines.Add("  GustAngle 7");
 
             power0 += rnd.Next(15);
-            windX = power * Math.Cos(power0 % 360);
-            windY = power * Math.Sin(power0 % 360);
+            windX = power * Math.Cos(power0 % 360 * Math.PI / 180);
+            windY = power * Math.Sin(power0 % 360 * Math.PI / 180);
             lines.Add("[GlobalWind_2]");
             lines.Add("  Power " + windX.ToString("F3", NumberFormatInfo.InvariantInfo) + " " + windY.ToString("F3", NumberFormatInfo.InvariantInfo) + " 0.000");
             lines.Add("  BottomBound 2450.00");
@@ -461,9 +461,8 @@ namespace il2dover
                 foreach (CustomChief c in CustomChiefs) lines.AddRange(c.misSection());
             }
 
-            // Convoy ships come first, then chiefs, then fleet ships. Fleet ships are listed here
-            // only when there are chiefs or convoy ships.
-            if (Chiefs.Count > 0 || ConvoyShips.Count > 0)
+            // Convoy ships come first, then chiefs, then fleet ships.
+            if (Chiefs.Count > 0 || ConvoyShips.Count > 0 || NavalFleets.Count > 0)
             {
                 lines.Add("[Chiefs]");
                 foreach (Ship chief in ConvoyShips)
@@ -635,6 +634,13 @@ namespace il2dover
                 {
                     user.Add(l);
                 }
+            }
+            // Our section may be the last one, with no header after it.
+            if (mine)
+            {
+                if (!serialFound) user.Add("  serialNumber " + PlayerAircraft.serial);
+                if (!agingFound) user.Add("  aging " + agingText);
+                if (!skinFound) user.Add("  skin " + PlayerAircraft.skin);
             }
             // If the player's section never appeared, a complete section is appended at the end of
             // the file.

@@ -142,7 +142,7 @@ namespace il2dover
                         break;
                     case "AC":
                         Aircraft x = new Aircraft(fields);
-                        sqnDynMis.aircrafts.Add(x);
+                        if (sqnDynMis != null) sqnDynMis.aircrafts.Add(x);   // not for an ignored SQN
                         break;
                     case "MM":
                         MissionMarker y = new MissionMarker(fields);
@@ -236,7 +236,7 @@ namespace il2dover
             else
             {
                 bnReset.Enabled = true;
-                lmisFile.Text = "Reset " + BattleName + ", " + BattlePhaseName(sqnPlayer.army) + " " + DateToText(gameDateTime);
+                lmisFile.Text = "Reset " + BattleName + ", " + BattlePhaseName((sqnPlayer == null) ? RAF : sqnPlayer.army) + " " + DateToText(gameDateTime);
             }
  
         }
@@ -331,6 +331,7 @@ namespace il2dover
                         zTarget = "";
                         break;
                     case "Description":
+                        if (line.Trim().Length == 0) break;   // a blank line
                         if (zSection.Equals("Mission"))
                         {
                             // Mission description lines are a key and values separated by spaces.
@@ -447,7 +448,7 @@ namespace il2dover
                         // For each side, the first slide line is the main slide, and every later
                         // one overwrites the thin slide. Index 1 is Red and 2 is Blue. Slides in
                         // the Mission section are ignored.
-                        if (line[0] == '<') break;
+                        if (line.Length == 0 || line[0] == '<') break;
                         switch (zSection)
                         {
                             case "Army Red":

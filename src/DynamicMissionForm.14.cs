@@ -47,6 +47,7 @@ public partial class DynamicMissionForm : Form
         TotalRedVictories = 0;
         TotalBombsOnTargetRed = 0;
         mmTarget = null;
+        bordersRestored = true;   // every marker starts with its owner
         Point2d camera = new Point2d(0, 0);
         List<String> Squadrons2 = new List<String>();
 

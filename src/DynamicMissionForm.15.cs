@@ -214,13 +214,14 @@ namespace il2dover
                             sqn.aircrafts.AddRange(GetRandomSerials(BlenheimMkIV,sqn));
                     } break;
 
-                case "WellingtonMkIc":
+                case "WellingtonMkIa":
                 case "WellingtonMkIa_trop":
                     {
                         if (sqn.aircrafts.Count < sqn.inventory)
                             sqn.aircrafts.AddRange(GetRandomSerials(WellingtonMkIa,sqn));
                     } break;
 
+                case "WellingtonMkIc":
                 case "WellingtonMkIc_t":
                 case "WellingtonMkIc_Late":
                 case "WellingtonMkIc_Torpedo":

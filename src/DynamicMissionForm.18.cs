@@ -535,7 +535,7 @@ namespace il2dover
                         range = 2350;
                         break;
                     // Wellington Mk Ia
-                    case "WellingtonMkIc":
+                    case "WellingtonMkIa":
                     case "WellingtonMkIa_trop":
                         designation = "Wellington MkIa";
                         Plane = PlaneType.BOMBER;
@@ -563,6 +563,7 @@ namespace il2dover
                         range = 4000;
                         break;
                     // Wellington Mk I C
+                    case "WellingtonMkIc":
                     case "WellingtonMkIc_t":
                     case "WellingtonMkIc_trop":
                     case "WellingtonMkIc_Late":
@@ -600,11 +601,11 @@ namespace il2dover
                         skill = skillt;
                         detonator = "";
                         loadout = "1";
-                        // Only Dive and AntiSub are listed. Default, Bomb and Antiship keep "1",
+                        // Only Antiship and AntiSub are listed. Default, Bomb and Dive keep "1",
                         // and only LowLevel gets a fuse.
                         switch (loadouttype)
                         {
-                            case LoadoutType.Dive:
+                            case LoadoutType.Antiship:
                             case LoadoutType.AntiSub:
                                 loadout = "1 1 5 1 1";
                                 break;

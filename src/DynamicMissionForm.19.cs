@@ -122,6 +122,7 @@ namespace il2dover
 				// Keeps the id up to its last '.' plus one character; e.g. "a.b.12" becomes
 				// "a.b.1". With no '.', only the first character is kept.
 				key = id.Substring(0,id.LastIndexOf('.')+2);
+				army = 2;   // as in the other constructor, unless ParseKey finds another side
 				// ParseKey runs first so that the saved inventory read below replaces the default
 				// it sets. TOEmax keeps the key's default.
 				ParseKey(key, isTobruk);
@@ -242,7 +243,7 @@ namespace il2dover
 					switch (shortName.Substring(shortName.LastIndexOf('_')))
 					{
 					case "_I.2": RomanNumber = 2; break;
-					case "_I.1": RomanNumber = 3; break;
+					case "_I.3": RomanNumber = 3; break;
 					case "_II.1": RomanNumber = 4; break;
 					case "_II.2": RomanNumber = 5; break;
 					case "_II.3": RomanNumber = 6; break;
@@ -585,7 +586,7 @@ namespace il2dover
 				agC.flight3 	= this.flight3;
 				agC.classAir 	= this.classAir;
 				agC.formation 	= this.formation;
-				agC.callSign 	= this.callSign + 1;
+				agC.callSign 	= (int.Parse(this.callSign) + 1).ToString();
 				agC.fuel 		= this.fuel;
 				agC.weapons 	= this.weapons;
 				agC.Belt.AddRange(this.Belt);

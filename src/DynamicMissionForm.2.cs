@@ -173,6 +173,9 @@ namespace il2dover
             // minSize 9 rejects it.
             if (Math.Min(12, s.inventory) - s.inAirgroup < minSize)
               ok = false;
+            // All four flights of the squadron are already in air groups.
+            if (s.flights > 3)
+              ok = false;
             if (!inclPlayer && s.key.Equals(PlayerSqnKey))
               ok = false;
             // The airfield lookup runs only for squadrons still eligible. A bombed airfield
@@ -238,7 +241,7 @@ namespace il2dover
           ok = mm.owner == DateLimitArmy;
         // When a side is given, markers flagged nonTarget are left out. Army 0 keeps every marker.
         if (army > 0)
-          ok = mm.nonTarget;
+          ok = ok || mm.nonTarget;
         if (!ok) {
           if (mm.army == army || army == 0) {
             int i = 0;

@@ -409,7 +409,7 @@ namespace il2dover
               }
             }
           }
-          else if (sqn.InServiceDate.Year <= this.gameDateTime.Year && sqn.InServiceDate.Month <= this.gameDateTime.Month && this.rnd.Next(29) < this.gameDateTime.Day)
+          else if (sqn.InServiceDate.Year * 12 + sqn.InServiceDate.Month <= this.gameDateTime.Year * 12 + this.gameDateTime.Month && this.rnd.Next(29) < this.gameDateTime.Day)
           {
             // rnd.Next(29) yields 0..28, so activation is a 1 in 29 chance on day 1 and certain
             // from day 29 on.

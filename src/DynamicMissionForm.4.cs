@@ -197,9 +197,8 @@ namespace il2dover
             foreach (AirGroup group in AirGroups.FindAll(ga => ga.OwnerSquadron.army == PlayerSquadron.army))
                 waypList.AddRange(group.waypoints);
 
-            // The player's army must own at least one airgroup with waypoints, or this index
-            // throws.
-            Waypoint wStart = waypList[0];
+            // With no airgroup of the player's army, the player's own base is taken.
+            Waypoint wStart = waypList.Count > 0 ? waypList[0] : new Waypoint(0, "NORMFLY", PlayerPos2d, 0, 0);
 
             // wStart becomes the waypoint nearest the player's base. On ties the earlier one is
             // kept.
@@ -321,7 +320,7 @@ namespace il2dover
                         // start-to-end distance along its heading.
                         Point2d ch2 = calcPos(ch.start2d, ch.End2d().distance(ref ch.start2d) / 2, calcDir(ch.start2d, ch.End2d()));
 
-                        TargetDescr = ADefUnit + " column outside " + mmTarget.name;
+                        TargetDescr = ADefUnit + " column" + (mmTarget != null ? " outside " + mmTarget.name : "");
 
                         ag = CreateAirgroup(PlayerSquadron, "GATTACK_TARG", ch2, maxalt, new string[]{ ch.name }, Math.Min(PlayerSquadron.inventory, 9)); 
                     }

@@ -86,6 +86,7 @@ namespace il2dover
             // gets defences if the 3 * StrikeSquadrons budget is not used up by airports along the
             // route and around the target.
             lightsites.Reverse();
+            Squadron struck = this.TargetSquadron;   // ActivateAirport below overwrites it
             int num = 3 * StrikeSquadrons;
             foreach (Airport ap in lightsites)
             {
@@ -107,11 +108,11 @@ namespace il2dover
                             country = sqn.country;
                         }
                     }
-                    if (this.TargetSquadron == null)
+                    if (struck == null)
                     {
                         ActivateAirport(ap);
                     }
-                    else if (!this.TargetSquadron.Airfield.key.Equals(ap.key))
+                    else if (!struck.Airfield.key.Equals(ap.key))
                     {
                         ActivateAirport(ap);
                     }
@@ -129,6 +130,7 @@ namespace il2dover
                     }
                 }
             }
+            this.TargetSquadron = struck;
         }
         // similar to campaign routine to activate an airfield if a player is based here or a mission airgroup attacks the airport
         void ActivateAirport(Airport ap)
@@ -143,9 +145,8 @@ namespace il2dover
             String country = (ap.army == 2) ? ArmyBlue[rnd.Next(ArmyBlue.Count)] : ArmyRed[rnd.Next(ArmyRed.Count)];
             int num = 15;
             // This field is reset on every call and ends up holding the last squadron based at
-            // this airport, or null if none is. ActivateAirdefences reads it before calling here,
-            // so each later airport in its loop is compared against whatever the previous
-            // activation left behind.
+            // this airport, or null if none is. ActivateAirdefences keeps the struck squadron
+            // aside and puts it back after its loop.
             TargetSquadron = null;
             foreach (Squadron sqn in Squadrons)
             {
@@ -452,10 +453,10 @@ namespace il2dover
             return (mmTarget == null);
         }
         /// <summary>
-        /// This picks the next marker of the opposing army, skipping nonTarget markers. Distances
-        /// are measured from the nearest candidate, not from mm. It returns the nearest when the
-        /// second is farther than min from it, and otherwise picks at random among the nearest two
-        /// or three.
+        /// This picks the next marker of the opposing army, skipping nonTarget markers. min is 1.5
+        /// times the distance from mm to the nearest candidate, and the others are measured from
+        /// that candidate. It returns the nearest when the second is farther than min from it, and
+        /// otherwise picks at random among the nearest two or three.
         /// </summary>
         MissionMarker SelectNextMissionMarker(MissionMarker mm)
         {
@@ -470,7 +471,7 @@ namespace il2dover
                 return (null);
             }
             Point2d x = orderedMMs[0].Pos2d();
-            double dist1 = orderedMMs[0].Pos2d().distance(ref x);
+            double dist1 = mm.Pos2d().distance(ref x);
             // The threshold is never below 32186 m.
             double min = Math.Max(1.5 * dist1, 32186);
             if ((orderedMMs.Count > 1) && (orderedMMs[1].Pos2d().distance(ref x) > min))
@@ -539,7 +540,7 @@ namespace il2dover
             if (index > (route.Count / 2))
             {
                 route.Reverse();
-                index = route.Count - index;
+                index = route.Count - 1 - index;
             }
             for (int i = 0; i < 5; i++)
             {

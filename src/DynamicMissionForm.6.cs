@@ -212,7 +212,7 @@ namespace il2dover
                         if (!this.CreatePackage(PlaneType.DIVEBOMBER, 6, "GATTACK_TARG", mm.Pos2d(),
                         amphKeys.ToArray(),(AttackSide == 2) ? 1 : 2))
                         {
-                            amphStrike = !this.CreatePackage(PlaneType.DIVEBOMBER, 3, "GATTACK_TARG", mm.Pos2d(),
+                            amphStrike = this.CreatePackage(PlaneType.DIVEBOMBER, 3, "GATTACK_TARG", mm.Pos2d(),
                                 amphKeys.ToArray(),(AttackSide == 2) ? 1 : 2);
                         }
 

@@ -295,11 +295,12 @@ namespace il2dover
                 MainTargetDescr = TargetDescr; 
             }
 
-            // Package size falls back from 9 to 6 to 3. Here failure of all three still returns
-            // true; the Ramrod methods return false.
+            // Package size falls back from 9 to 6 to 3. Failure of all three returns false, as in
+            // the Ramrod methods.
             if (!CreatePackage(CAPtype, 9, "GATTACK_POINT", playerTarget2d, targetKeys.ToArray(), army))
                 if (!CreatePackage(CAPtype, 6, "GATTACK_POINT", playerTarget2d, targetKeys.ToArray(), army))
-                    CreatePackage(CAPtype, 3, "GATTACK_POINT", playerTarget2d, targetKeys.ToArray(), army);
+                    if (!CreatePackage(CAPtype, 3, "GATTACK_POINT", playerTarget2d, targetKeys.ToArray(), army))
+                        return false;
 
             // Each strike adds a 12-plane fighter sweep. Its result is ignored.
             for (int n = 0; n < strikes; n++)

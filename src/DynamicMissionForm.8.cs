@@ -243,9 +243,10 @@ namespace il2dover
                         // sqn.aircrafts must hold at least as many entries as planes placed, or
                         // this indexing throws.
                         Aircraft ac = sqn.aircrafts[grpSkin++];
-                        // In the player's squadron, a flight of one or two planes takes its
-                        // aircraft from list index 2, and the running index jumps to 3.
-                        if (ss.Length < 3 && sqn.key.Equals(PlayerSqnKey) && sqn.aircrafts.Count > 2)
+                        // In the player's squadron, a flight of one or two planes takes its first
+                        // aircraft from list index 2, and the running index jumps to 3, when the
+                        // list holds two more than the group's planes.
+                        if (grpSkin < 3 && ss.Length < 3 && sqn.key.Equals(PlayerSqnKey) && sqn.aircrafts.Count > total + 1)
                         {
                             ac = sqn.aircrafts[2];
                             grpSkin = 3;

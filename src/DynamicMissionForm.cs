@@ -630,25 +630,22 @@ namespace il2dover
                 }
                 if (property.StartsWith("num_units"))
                 {
-                    // Only the final character is parsed, so qty is always 0-9. "num_units 12"
-                    // yields 2.
-                    qty = int.Parse(property.Substring(property.Length - 1));
+                    qty = int.Parse(property.Substring(property.IndexOf(" ")));
                 }
             }
         }
 
         /// <summary>
-        /// Ends on the last stage in list order whose date is strictly before gameDateTime, so
-        /// Stages must be in ascending date order. Returns "" before the first stage. On a stage's
-        /// exact date this still gives the previous key, while BattlePhaseName uses &lt;= and
-        /// already gives the new name.
+        /// Ends on the last stage in list order whose date is not after gameDateTime, so Stages
+        /// must be in ascending date order. Returns "" before the first stage. Like
+        /// BattlePhaseName, it gives the new stage on the stage's exact date.
         /// </summary>
         private string BattlePhaseKey()
         {
             string curr = "";
             foreach (Stage ptr in Stages)
             {
-                if (ptr.Date < gameDateTime)
+                if (ptr.Date <= gameDateTime)
                 {
                     curr = ptr.key;
                 }

@@ -161,6 +161,8 @@ namespace dynmisDover.Tests
             s = new Squadron("BoB_LW_JG26_I.21", false);
             Assert.Equal(new object[] { "2./JG26", 2, "de", 12 }, new object[] { s.name, s.army, s.country, s.inventory });
             Assert.Equal("1./JG26", new Squadron("BoB_LW_JG26_I.01", false).name);
+            Assert.Equal("1./JG26", new Squadron("BoB_LW_JG26_I.11", false).name);
+            Assert.Equal("3./JG26", new Squadron("BoB_LW_JG26_I.31", false).name);
             s = new Squadron("BoB_LW_KG2_II.21", false);
             Assert.Equal(new object[] { "5./KG2", 9 }, new object[] { s.name, s.inventory });
             Assert.Equal("9./StG77", new Squadron("BoB_LW_StG77_III.31", false).name);
@@ -179,6 +181,9 @@ namespace dynmisDover.Tests
                 d.Call("ParseAwesomeStructure", args);   // ref values come back in args
                 Assert.Equal(62, args[1]);
                 Assert.Equal(4, args[3]);
+                args = new object[] { "  3_Chief Armor.Pz_IIIF de /num_units 12", 0, 0, 1 };
+                d.Call("ParseAwesomeStructure", args);
+                Assert.Equal(12, args[3]);
                 args = new object[] { "  3_Chief Armor.Pz_IIIF de", 5, 6, 1 };
                 d.Call("ParseAwesomeStructure", args);   // ref values come back in args
                 Assert.Equal(new object[] { 5, 6, 1 }, args.Skip(1));
@@ -191,11 +196,11 @@ namespace dynmisDover.Tests
             using (Driver d = new Driver())
             {
                 string briefing = Lines("[Mission]", "<Name>", "Test Battle", "<Description>", "date 2jun1941", "filename DynMisTest",
-                    "daysperturn 2", "ratio 1.5", "datelimit 20jun1941 Red_Phase Blue_Phase 1 Later_On", "stages 2jun1941.One,10jun1941.Two",
+                    "daysperturn 2", "", "ratio 1.5", "datelimit 20jun1941 Red_Phase Blue_Phase 1 Later_On", "stages 2jun1941.One,10jun1941.Two",
                     "Two Second_Red Second_Blue", "invasion Dover,Calais_Port", "prodraf 7", "prodlw 3",
                     "[Army Red]", "<Name>", "Red Army", "<Description>", "1st Division", " 1st Brigade", ">Dover", " 2nd Brigade",
-                    ":5jun1941", "2nd Division$Matilda", "<Slide>", "x/matilda600.jpg", "x/a.jpg", "x/matilda300.jpg", "<Caption>", "Red",
-                    "[Army Blue]", "<Name>", "Blue Army", "<Description>", "Blue Corps", "<Slide>", "x/M11600.jpg", "<Caption>", "Blue", "");
+                    ":5jun1941", "2nd Division$Matilda", "", "<Slide>", "x/matilda600.jpg", "x/a.jpg", "", "x/matilda300.jpg", "<Caption>", "Red",
+                    "[Army Blue]", "<Name>", "Blue Army", "<Description>", "Blue Corps", "", "<Slide>", "x/M11600.jpg", "<Caption>", "Blue", "");
                 Assert.True((bool)d.Call("ReadBriefing", briefing));
                 Assert.Equal("Test Battle", d.Get<string>("BattleName"));
                 Assert.Equal("DynMisTest", d.Get<string>("BattleFile"));
@@ -280,6 +285,13 @@ namespace dynmisDover.Tests
                 Assert.Equal("BlueRoute0", read.Station.key);
                 Assert.Equal(new[] { "5_Chief/Ship.Tanker_Medium2/de" }, read.Ships.Select(x => x.key + "/" + x.type + "/" + x.country));
                 Assert.NotNull(d.Get<DynamicMissionForm.Aircraft>("PlayerAircraft"));
+
+                // no initiative, a player squadron that is gone, a squadron the campaign lacks
+                string[] ini = File.ReadAllLines(d.IniFile).Select(l => l.StartsWith("Initiative,") ? "Initiative,0" : l.StartsWith("PlayerSqn,") ? "PlayerSqn,Gone" : l).ToArray();
+                File.WriteAllLines(d.IniFile, ini.Concat(new[] { "SQN,BoB_LW_JG99_I.01,Amiens,Aircraft.Bf-109E-4,Average,,,12,2", "AC,Aircraft.Bf-109E-4,1,W1234,,1940-07," }));
+                d.Call("ReadDynMisINI");
+                Assert.StartsWith("Reset Battle of Britain", d.Ctl<Label>("lmisFile").Text);
+                Assert.Equal(7, d.Get<List<Squadron>>("Squadrons").First(s => s.key.StartsWith("BoB_LW_KG2")).inventory);
             }
         }
 
@@ -347,8 +359,17 @@ namespace dynmisDover.Tests
                 Assert.NotEqual("", args[2]);
                 ap.offmap = 1150;
                 Assert.False(loadout());
-                s.classAir = "Aircraft.GladiatorMkII";
+                s.classAir = "Aircraft.WellingtonMkIc_Torpedo";   // torpedoes against ships
                 ap.offmap = 0;
+                args[1] = DynamicMissionForm.LoadoutType.Antiship;
+                Assert.True(loadout());
+                Assert.Equal("1 1 5 1 1", args[2]);
+                s.classAir = "Aircraft.WellingtonMkIc";
+                Assert.True(loadout());
+                Assert.Equal("1 1 5 1 1", args[2]);
+                Assert.Equal("Wellington MkIc", d.Call("Designation", s.classAir));
+                args[1] = DynamicMissionForm.LoadoutType.Bomb;
+                s.classAir = "Aircraft.GladiatorMkII";
                 Assert.False(loadout());   // no bombs
                 Assert.Equal("", args[2]);
             }
@@ -387,6 +408,15 @@ namespace dynmisDover.Tests
                 blenheims.flights = 0;
                 ag = (DynamicMissionForm.AirGroup)d.Call("CreateAirgroup", blenheims, "GATTACK_POINT", new Point2d(300000, 180000), 1000.0, new string[0], 9);
                 Assert.Equal(new[] { "1 2 3 4 5 6 7 8 9 10", "" }, new[] { ag.flight0, ag.flight1 });   // a bomber flight holds ten
+                Squadron player = d.Get<List<Squadron>>("Squadrons").First(s => s.key == d.Get<string>("PlayerSqnKey"));
+                player.aircrafts.RemoveRange(3, player.aircrafts.Count - 3);
+                player.inventory = 3;
+                player.flights = 0;
+                ag = (DynamicMissionForm.AirGroup)d.Call("CreateAirgroup", player, "NORMFLY", new Point2d(300000, 180000), 700.0, new string[0], 1);
+                Assert.Equal(player.aircrafts[0].bort + " " + player.aircrafts[1].bort, ag.flight0);   // a flight of two from three planes
+                blenheims.flights = 4;   // all four flights are in the air
+                blenheims.inAirgroup = 0;
+                Assert.DoesNotContain(blenheims, (List<Squadron>)d.Call("SortedSquadrons", DynamicMissionForm.PlaneType.BOMBER, 0.0, new Point2d(300000, 180000), 1, 1, true));
             }
         }
 
@@ -572,11 +602,95 @@ namespace dynmisDover.Tests
                 Assert.Contains(mk2.name + " upgraded to Spitfire MkIIa", d.Get<List<string>>("reallocs"));
                 Assert.Contains(fresh.name + " arrived with Spitfire MkI", d.Get<List<string>>("reallocs"));
 
+                Squadron winter = new Squadron("BoB_RAF_F_74Sqn.01", false);   // in service late in the year before
+                winter.InServiceDate = new DateTime(1940, 12, 1);
+                winter.SetAirfield(old.Airfield);
+                squadrons.Add(winter);
+                d.Set("gameDateTime", new DateTime(1941, 1, 30));
+                d.Call("UpgradeSquadrons");
+                Assert.True(winter.active);
+
                 Squadron hurricane = squadrons.First(s => s.classAir == "Aircraft.HurricaneMkI");
                 d.Set("gameDateTime", new DateTime(1940, 11, 2));
                 d.Call("UpgradeSquadrons");
                 Assert.Equal("Aircraft.HurricaneMkI_FB", hurricane.classAir);
                 Assert.Equal(DynamicMissionForm.PlaneType.FIGHTERBOMBER, hurricane.type);
+            }
+        }
+
+        [Fact]
+        public void AirDefencesLeaveTheStruckAirfieldAndItsSquadronToTheStrike()
+        {
+            using (Driver d = Driver.Started(1, 1))
+            {
+                Squadron player = d.Get<List<Squadron>>("Squadrons").First(s => s.key == d.Get<string>("PlayerSqnKey"));
+                Airport other = d.Get<List<Airport>>("Airports").First(a => a.army == 1 && a.startAlt == 0 && a.key != player.Airfield.key);
+                d.Get<List<DynamicMissionForm.AirGroup>>("AirGroups").First(a => a.OwnerSquadron.army == d.Get<int>("AttackSide")).target2d = other.Pos2d();
+                d.Set("TargetSquadron", player);
+                d.Set("StrikeSquadrons", 5);
+                List<string> populated = d.Get<List<string>>("populatedAirports");
+                populated.Clear();
+                d.Call("ActivateAirdefences");
+                Assert.Contains(other.key, populated);
+                Assert.DoesNotContain(player.Airfield.key, populated);
+                Assert.Same(player, d.Get<Squadron>("TargetSquadron"));
+            }
+        }
+
+        [Fact]
+        public void TheBackupMissionFliesFromTheBaseWhenItsSideHasNoOtherGroups()
+        {
+            using (Driver d = Driver.Started(1, 1))
+            {
+                List<DynamicMissionForm.AirGroup> groups = d.Get<List<DynamicMissionForm.AirGroup>>("AirGroups");
+                groups.RemoveAll(g => g.OwnerSquadron.army == 1);
+                d.Set("playerID", "");
+                d.Call("BackupPlayerMission");
+                Assert.Contains(groups, g => g.OwnerSquadron.key == d.Get<string>("PlayerSqnKey"));
+                Assert.NotEqual("", d.Get<string>("playerID"));
+            }
+        }
+
+        [Fact]
+        public void AStruckLandingLeavesOneStrikeOnTheTown()
+        {
+            using (Driver d = Driver.Started(1, 1))
+            {
+                MissionMarker folkstone = d.Get<List<MissionMarker>>("MissionMarkers").First(m => m.name == "Folkstone");
+                d.Set("mmTarget", folkstone);
+                d.Set("AttackSide", 2);
+                d.Set("StrikeSquadrons", 4);
+                foreach (Squadron s in d.Get<List<Squadron>>("Squadrons"))
+                {
+                    s.flights = 0;
+                    s.inAirgroup = 0;
+                    if (s.army == 1) s.inventory = 4;   // only the three-plane package flies
+                }
+                List<DynamicMissionForm.AirGroup> groups = d.Get<List<DynamicMissionForm.AirGroup>>("AirGroups");
+                groups.Clear();
+                d.Call("CreateInterdictionMission", folkstone);
+                Assert.Single(groups, g => g.mission == "attacks amph. landingships");   // the three-plane package
+                Assert.Single(groups, g => g.OwnerSquadron.army == 2 && g.mission.StartsWith("attacks "));
+            }
+        }
+
+        [Fact]
+        public void FleetShipsAreListedAsChiefsWithoutColumnsOrConvoys()
+        {
+            using (Driver d = Driver.Started(1, 1))
+            {
+                d.Get<List<DynamicMissionForm.Chief>>("Chiefs").Clear();
+                d.Get<List<DynamicMissionForm.Ship>>("ConvoyShips").Clear();
+                DynamicMissionForm.NavalFleet fleet = new DynamicMissionForm.NavalFleet(new StationaryPos("BlueRoute0", 290000, 190000, 0, 2), 2);
+                DynamicMissionForm.Ship ship = new DynamicMissionForm.Ship("5_Chief", "Ship.Tanker_Medium2", 0, 0, 0);
+                ship.country = "de";
+                for (int i = 0; i < 2; i++) ship.waypoints.Add(new DynamicMissionForm.Waypoint(i, "NORMFLY", new Point2d(290000, 190000 + 1000 * i), 0, 5));
+                fleet.Ships.Add(ship);
+                d.Get<List<DynamicMissionForm.NavalFleet>>("NavalFleets").Add(fleet);
+                d.Call("WriteMissionFiles");
+                List<string> mis = File.ReadAllLines(d.MissionFile(".mis")).ToList();
+                Assert.Equal(ship.misLine(), mis[mis.IndexOf("[Chiefs]") + 1]);
+                Assert.Contains("[5_Chief_Road]", mis);
             }
         }
 
@@ -589,14 +703,12 @@ namespace dynmisDover.Tests
                 MissionMarker sidiBarrani = d.Get<MissionMarker>("mmTarget");
                 Assert.Equal("Sidi Barrani", sidiBarrani.name);
                 sidiBarrani.army = 1;
+                Point2d at = sidiBarrani.Pos2d();
+                List<MissionMarker> nearest = markers.Where(m => m.army == 2 && !m.nonTarget).OrderBy(m => m.Pos2d().distance(ref at)).Take(3).ToList();
                 for (int seed = 0; seed < 10; seed++)
                 {
                     d.Set("rnd", new Random(seed));
-                    MissionMarker next = (MissionMarker)d.Call("SelectNextMissionMarker", sidiBarrani);
-                    Assert.Equal(2, next.army);
-                    Assert.False(next.nonTarget);
-                    Point2d at = sidiBarrani.Pos2d();
-                    Assert.True(next.Pos2d().distance(ref at) < 70000);
+                    Assert.Contains((MissionMarker)d.Call("SelectNextMissionMarker", sidiBarrani), nearest);
                 }
                 Assert.False((bool)d.Call("CheckNextTargetForCampaignVictory"));
                 Assert.Equal(2, d.Get<MissionMarker>("mmTarget").army);
@@ -621,6 +733,13 @@ namespace dynmisDover.Tests
                 d.Set("VicRatio", 0.1);
                 Assert.False((bool)d.Call("CheckNextTargetForCampaignVictory"));
                 Assert.Contains(d.Get<MissionMarker>("mmTarget").name, new[] { "Folkstone", "Dover", "Hastings" });   // the invasion
+
+                // with the borders broken, the date limit army's own markers are no targets
+                List<MissionMarker> markers = d.Get<List<MissionMarker>>("MissionMarkers");
+                MissionMarker dover = markers.First(m => m.name == "Dover");
+                dover.army = 2;
+                d.Set("bordersRestored", false);
+                Assert.Equal(new[] { dover }, d.Call("SortedMissionMarkers", markers.First(m => m.name == "Calais").Pos2d(), 2));
             }
         }
 
