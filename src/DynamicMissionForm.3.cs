@@ -15,7 +15,7 @@ namespace il2dover
       this.lmisStart.ForeColor = Color.Blue;
       this.lmisStart.Text = "Select a Squadron/Staffel";
       // With no target, TryReallocateSquadron does nothing until one is set.
-      this.mmTarget = (MissionMarker) null;
+      this.mmTarget = null;
       this.flyableSqn.Clear();
       this.cbSquadrons.Items.Clear();
       using (new WaitCursor())
@@ -71,7 +71,7 @@ namespace il2dover
         }
         // Zero the hour first so the random hour added below becomes the mission hour itself. For
         // example, 14:35 becomes 00:35, and adding 9 gives 09:35.
-        this.gameDateTime = this.gameDateTime.AddHours((double) -this.gameDateTime.Hour);
+        this.gameDateTime = this.gameDateTime.AddHours(-this.gameDateTime.Hour);
         if (this.MapName != "Land$English_Channel_1940_Winter" && this.MapName != "Land$English_Channel_1940_Autumn")
         {
           if (this.MapName == "tobruk:Land$Tobruk")
@@ -80,16 +80,16 @@ namespace il2dover
             this.Trench6d = "tobruk:buildings.House$Trench03-D6";
             this.TrenchT = "tobruk:buildings.House$Trench02-T";
             this.Trench25m = "tobruk:buildings.House$Trench00-25";
-            this.gameDateTime = this.gameDateTime.AddHours((double) this.rnd.Next(7, 18));
+            this.gameDateTime = this.gameDateTime.AddHours(this.rnd.Next(7, 18));
           }
           else
-            this.gameDateTime = this.gameDateTime.AddHours((double) this.rnd.Next(7, 18));
+            this.gameDateTime = this.gameDateTime.AddHours(this.rnd.Next(7, 18));
         }
         else
-          this.gameDateTime = this.gameDateTime.AddHours((double) this.rnd.Next(9, 14));
+          this.gameDateTime = this.gameDateTime.AddHours(this.rnd.Next(9, 14));
         // Adds the random minute minus the current one, so the minute always ends in 0..59. For
         // example, minute 35 with a roll of 10 adds -25, giving minute 10.
-        this.gameDateTime = this.gameDateTime.AddMinutes((double) (this.rnd.Next(60) - this.gameDateTime.Minute));
+        this.gameDateTime = this.gameDateTime.AddMinutes(this.rnd.Next(60) - this.gameDateTime.Minute);
         this.UpdateTowns();
         foreach (Airport airport in this.Airports)
           airport.army = this.SortedMissionMarkers(airport.Pos2d(), 0)[0].army;
@@ -129,19 +129,19 @@ namespace il2dover
         {
           if (squadron.active && this.IsFlyable(squadron.classAir))
           {
-            this.cbSquadrons.Items.Add((object) (squadron.name + " (" + squadron.inventory.ToString() + "x " + this.Designation(squadron.classAir) + " at " + squadron.Airfield.name + ")"));
+            this.cbSquadrons.Items.Add(squadron.name + " (" + squadron.inventory.ToString() + "x " + this.Designation(squadron.classAir) + " at " + squadron.Airfield.name + ")");
             // flyableSqn is filled in step with the combo items, so a combo index maps directly to
             // a squadron.
             this.flyableSqn.Add(squadron);
           }
           this.UpdateSerials(squadron);
         }
-        Squadron squadron1 = this.SquadronByKey(this.PlayerSqnKey);
-        if (squadron1 != null)
+        Squadron playerSqn = this.SquadronByKey(this.PlayerSqnKey);
+        if (playerSqn != null)
         {
           // FindIndex gives -1 when the saved squadron is not flyable, which leaves no selection.
-          this.cbSquadrons.SelectedIndex = this.flyableSqn.FindIndex((Predicate<Squadron>) (s => s.key.Equals(this.PlayerSqnKey)));
-          this.lmisFile.Text = continued.Length > 0 ? continued : this.BattleName + ", " + this.BattlePhaseName(squadron1.army) + " " + this.DateToText(this.gameDateTime);
+          this.cbSquadrons.SelectedIndex = this.flyableSqn.FindIndex(s => s.key.Equals(this.PlayerSqnKey));
+          this.lmisFile.Text = continued.Length > 0 ? continued : this.BattleName + ", " + this.BattlePhaseName(playerSqn.army) + " " + this.DateToText(this.gameDateTime);
         }
       }
       this.bnStart.Text = "Start";
@@ -157,7 +157,7 @@ namespace il2dover
       Squadron squadron = this.flyableSqn[this.cbSquadrons.SelectedIndex];
       this.PlayerSqnKey = squadron.key;
       this.PlayerArmy = squadron.army;
-      this.PlayerAircraft = (Aircraft) null;
+      this.PlayerAircraft = null;
       this.lmisFile.Text = this.BattleName + ", " + this.BattlePhaseName(squadron.army) + " " + this.DateToText(this.gameDateTime);
       this.WritePictureFiles(squadron.classAir);
       this.bnStart.Enabled = true;
@@ -171,20 +171,19 @@ namespace il2dover
         // Only airfields with startAlt 0 change sides.
         if (airport.startAlt == 0)
         {
-          airport.Pos2d();
           MissionMarker missionMarker = this.SortedMissionMarkers(airport.Pos2d(), 0)[0];
           airport.army = missionMarker.army;
           // A random country of the airfield's side is used, unless a squadron of that side is
           // based here. In that case the last such squadron's country is used.
-          string str = airport.army == 2 ? this.ArmyBlue[this.rnd.Next(this.ArmyBlue.Count)] : this.ArmyRed[this.rnd.Next(this.ArmyRed.Count)];
+          string country = airport.army == 2 ? this.ArmyBlue[this.rnd.Next(this.ArmyBlue.Count)] : this.ArmyRed[this.rnd.Next(this.ArmyRed.Count)];
           foreach (Squadron squadron in this.Squadrons)
           {
             if (squadron.army == airport.army && squadron.airportKey.Equals(airport.key))
-              str = squadron.country;
+              country = squadron.country;
           }
           foreach (StationaryPos site in airport.sites)
           {
-            site.country = str;
+            site.country = country;
             site.army = airport.army;
           }
         }
@@ -205,42 +204,42 @@ namespace il2dover
       }
       if (!reallocate)
         return;
-      Squadron squadron1 = this.SquadronByKey(this.PlayerSqnKey);
-      this.TryReallocateSquadron(squadron1);
+      Squadron playerSqn = this.SquadronByKey(this.PlayerSqnKey);
+      this.TryReallocateSquadron(playerSqn);
       // If the player squadron is still on an enemy-held field, it is forced to move. A failed
       // move is not checked here.
-      if (squadron1.Airfield.army != squadron1.army)
-        this.ReallocateSquadron(squadron1, (Airport) null);
+      if (playerSqn.Airfield.army != playerSqn.army)
+        this.ReallocateSquadron(playerSqn, null);
       // Fighter, fighter-bomber and dive-bomber squadrons are placed in this first pass, so they
       // pick airfields before all other types in the second pass.
-      foreach (Squadron squadron2 in this.Squadrons)
+      foreach (Squadron sqn in this.Squadrons)
       {
-        if (!squadron2.key.Equals(this.PlayerSqnKey))
+        if (!sqn.key.Equals(this.PlayerSqnKey))
         {
-          switch (squadron2.type)
+          switch (sqn.type)
           {
             case PlaneType.FIGHTER:
             case PlaneType.FIGHTERBOMBER:
             case PlaneType.DIVEBOMBER:
-              if (!squadron2.key.Equals(this.PlayerSqnKey))
+              if (!sqn.key.Equals(this.PlayerSqnKey))
               {
-                if (squadron2.Airfield.army != squadron2.army)
+                if (sqn.Airfield.army != sqn.army)
                 {
-                  if (!this.ReallocateSquadron(squadron2, (Airport) null))
+                  if (!this.ReallocateSquadron(sqn, null))
                   {
                     // A squadron with no friendly airfield left keeps its place in the list but
                     // has no aircraft.
-                    squadron2.inventory = 0;
+                    sqn.inventory = 0;
                     continue;
                   }
-                  if (squadron2.army == this.PlayerArmy)
+                  if (sqn.army == this.PlayerArmy)
                   {
-                    this.reallocs.Add(squadron2.name + " reallocated to " + squadron2.Airfield.name);
+                    this.reallocs.Add(sqn.name + " reallocated to " + sqn.Airfield.name);
                     continue;
                   }
                   continue;
                 }
-                this.TryReallocateSquadron(squadron2);
+                this.TryReallocateSquadron(sqn);
                 continue;
               }
               continue;
@@ -249,28 +248,28 @@ namespace il2dover
           }
         }
       }
-      foreach (Squadron squadron2 in this.Squadrons)
+      foreach (Squadron sqn in this.Squadrons)
       {
-        if (!squadron2.key.Equals(this.PlayerSqnKey))
+        if (!sqn.key.Equals(this.PlayerSqnKey))
         {
-          switch (squadron2.type)
+          switch (sqn.type)
           {
             case PlaneType.FIGHTER:
             case PlaneType.FIGHTERBOMBER:
             case PlaneType.DIVEBOMBER:
               continue;
           }
-          if (!squadron2.key.Equals(this.PlayerSqnKey))
+          if (!sqn.key.Equals(this.PlayerSqnKey))
           {
-            if (squadron2.Airfield.army != squadron2.army)
+            if (sqn.Airfield.army != sqn.army)
             {
-              if (!this.ReallocateSquadron(squadron2, (Airport) null))
-                squadron2.inventory = 0;
-              else if (squadron2.army == this.PlayerArmy)
-                this.reallocs.Add(squadron2.name + " reallocated to " + squadron2.Airfield.name);
+              if (!this.ReallocateSquadron(sqn, null))
+                sqn.inventory = 0;
+              else if (sqn.army == this.PlayerArmy)
+                this.reallocs.Add(sqn.name + " reallocated to " + sqn.Airfield.name);
             }
             else
-              this.TryReallocateSquadron(squadron2);
+              this.TryReallocateSquadron(sqn);
           }
         }
       }
@@ -299,24 +298,20 @@ namespace il2dover
       if (ap == null)
       {
         AircraftData aircraftData = new AircraftData(sqn.classAir, LoadoutType.Bomb, this.rnd.Next(100));
-        List<Airport> airportList = this.SortedAirports(sqn.army, sqn.Pos2d(), ((object) sqn.type).Equals((object) PlaneType.SEARESCUE));
+        List<Airport> airportList = this.SortedAirports(sqn.army, sqn.Pos2d(), sqn.type.Equals(PlaneType.SEARESCUE));
         if (airportList.Count == 0)
           return false;
-        using (List<Squadron>.Enumerator enumerator = this.Squadrons.GetEnumerator())
+        foreach (Squadron sq in this.Squadrons)
         {
-          while (enumerator.MoveNext())
-          {
-            Squadron sq = enumerator.Current;
-            // Drops airfields held by squadrons whose off-map distance times three exceeds this
-            // aircraft's range.
-            if (sq.Airfield != null && sq.Airfield.startAlt == 0 && sq.Airfield.offmap * 3 > aircraftData.range && airportList.Exists((Predicate<Airport>) (a => a.key.Equals(sq.Airfield.key))))
-              airportList.Remove(sq.Airfield);
-          }
+          // Drops airfields held by squadrons whose off-map distance times three exceeds this
+          // aircraft's range.
+          if (sq.Airfield != null && sq.Airfield.startAlt == 0 && sq.Airfield.offmap * 3 > aircraftData.range && airportList.Exists(a => a.key.Equals(sq.Airfield.key)))
+            airportList.Remove(sq.Airfield);
         }
         // If every candidate was dropped, fall back to the full list, so the chosen airfield may
         // already be in use.
         if (airportList.Count == 0)
-          airportList = this.SortedAirports(sqn.army, sqn.Pos2d(), ((object) sqn.type).Equals((object) PlaneType.SEARESCUE));
+          airportList = this.SortedAirports(sqn.army, sqn.Pos2d(), sqn.type.Equals(PlaneType.SEARESCUE));
         ap = airportList[0];
       }
       sqn.SetAirfield(ap);
@@ -338,29 +333,25 @@ namespace il2dover
       if (missionMarker == null)
         return;
       Point2d p2 = missionMarker.Pos2d();
-      double num1 = p1.distance(ref p2) + sqn.Airfield.offmap;
-      int num2 = 0;
+      double currentDist = p1.distance(ref p2) + sqn.Airfield.offmap;
+      int minFieldR = 0;
       // Minimum distance kept from enemy markers and from the current field. Bomber, heavy bomber
       // and maritime types double it and need fieldR of at least 700.
-      double num3 = 32186.0;
+      double minDist = 32186.0;
       switch (sqn.type)
       {
         case PlaneType.BOMBER:
         case PlaneType.HEAVYBOMBER:
         case PlaneType.MARITIME:
-          num2 = 700;
-          num3 = 64372.0;
+          minFieldR = 700;
+          minDist = 64372.0;
           break;
       }
-      List<Airport> airportList = this.SortedAirports(sqn.army, p2, ((object) sqn.type).Equals((object) PlaneType.SEARESCUE));
-      using (List<Squadron>.Enumerator enumerator = this.Squadrons.GetEnumerator())
+      List<Airport> airportList = this.SortedAirports(sqn.army, p2, sqn.type.Equals(PlaneType.SEARESCUE));
+      foreach (Squadron sq in this.Squadrons)
       {
-        while (enumerator.MoveNext())
-        {
-          Squadron sq = enumerator.Current;
-          if (sq.Airfield != null && sq.Airfield.startAlt == 0 && airportList.Exists((Predicate<Airport>) (a => a.key.Equals(sq.Airfield.key))))
-            airportList.Remove(sq.Airfield);
-        }
+        if (sq.Airfield != null && sq.Airfield.startAlt == 0 && airportList.Exists(a => a.key.Equals(sq.Airfield.key)))
+          airportList.Remove(sq.Airfield);
       }
       if (airportList.Count == 0)
         return;
@@ -368,13 +359,13 @@ namespace il2dover
       foreach (Airport airport in airportList)
       {
         Point2d p = this.SortedMissionMarkers(airport.Pos2d(), sqn.army != 1 ? 1 : 2)[0].Pos2d();
-        double num4 = airport.Pos2d().distance(ref p) + airport.offmap;
-        double num5 = airport.Pos2d().distance(ref p1);
+        double frontDist = airport.Pos2d().distance(ref p) + airport.offmap;
+        double moveDist = airport.Pos2d().distance(ref p1);
         // The first candidate wins only if it is nearer the enemy than the current field, yet
         // beyond the minimum distance from both the enemy and the current field. It also needs a
         // long enough runway for bomber types, and an off-map distance within a third of the
         // range.
-        if (num4 < num1 && num4 > num3 && (airport.fieldR >= num2 && airport.offmap * 3 < (double) aircraftData.range) && num5 > num3)
+        if (frontDist < currentDist && frontDist > minDist && (airport.fieldR >= minFieldR && airport.offmap * 3 < aircraftData.range) && moveDist > minDist)
         {
           sqn.SetAirfield(airport);
           if (sqn.army == this.PlayerArmy)
@@ -389,49 +380,45 @@ namespace il2dover
 
     private void UpgradeSquadrons()
     {
-      using (List<Squadron>.Enumerator enumerator = this.Squadrons.GetEnumerator())
+      foreach (Squadron sqn in this.Squadrons)
       {
-        while (enumerator.MoveNext())
+        if (sqn.active)
         {
-          Squadron sqn = enumerator.Current;
-          if (sqn.active)
+          // Both parts must hold, so Hurricanes are converted only in November and December of
+          // years after 1939.
+          if (this.gameDateTime.Year > 1939 && this.gameDateTime.Month > 10)
           {
-            // Both parts must hold, so Hurricanes are converted only in November and December of
-            // years after 1939.
-            if (this.gameDateTime.Year > 1939 && this.gameDateTime.Month > 10)
+            string classAir = sqn.classAir;
+            string type = classAir.Substring(classAir.LastIndexOf('.') + 1);
+            if (classAir != null && (type == "HurricaneMkI_dH5-20" || type == "HurricaneMkI_dH5-20_100oct" || (type == "HurricaneMkI" || type == "HurricaneMkI_100oct")))
             {
-              string classAir = sqn.classAir;
-              string str = classAir.Substring(classAir.LastIndexOf('.') + 1);
-              if (classAir != null && (str == "HurricaneMkI_dH5-20" || str == "HurricaneMkI_dH5-20_100oct" || (str == "HurricaneMkI" || str == "HurricaneMkI_100oct")))
-              {
-                sqn.classAir = "Aircraft.HurricaneMkI_FB";
-                sqn.type = PlaneType.FIGHTERBOMBER;
-              }
+              sqn.classAir = "Aircraft.HurricaneMkI_FB";
+              sqn.type = PlaneType.FIGHTERBOMBER;
             }
-          }
-          else if (sqn.InServiceDate.Year * 12 + sqn.InServiceDate.Month <= this.gameDateTime.Year * 12 + this.gameDateTime.Month && this.rnd.Next(29) < this.gameDateTime.Day)
-          {
-            // rnd.Next(29) yields 0..28, so activation is a 1 in 29 chance on day 1 and certain
-            // from day 29 on.
-            sqn.active = true;
-            // Older entries sharing this key are only marked here. They are removed after the
-            // loop, because removing from Squadrons while enumerating it would throw.
-            foreach (Squadron squadron in this.Squadrons.FindAll((Predicate<Squadron>) (s => s.key.Equals(sqn.key) && s.InServiceDate < sqn.InServiceDate)))
-              squadron.skin = "REMOVE";
-            bool flag = this.Squadrons.Exists((Predicate<Squadron>) (s => s.key.Equals(sqn.key) && s.skin.Equals("REMOVE")));
-            if (sqn.army == this.PlayerArmy)
-            {
-              if (flag)
-                this.reallocs.Add(sqn.name + " upgraded to " + this.Designation(sqn.classAir));
-              else
-                this.reallocs.Add(sqn.name + " arrived with " + this.Designation(sqn.classAir));
-            }
-            if (sqn.Airfield.army != sqn.army)
-              this.TryReallocateSquadron(sqn);
           }
         }
+        else if (sqn.InServiceDate.Year * 12 + sqn.InServiceDate.Month <= this.gameDateTime.Year * 12 + this.gameDateTime.Month && this.rnd.Next(29) < this.gameDateTime.Day)
+        {
+          // rnd.Next(29) yields 0..28, so activation is a 1 in 29 chance on day 1 and certain
+          // from day 29 on.
+          sqn.active = true;
+          // Older entries sharing this key are only marked here. They are removed after the
+          // loop, because removing from Squadrons while enumerating it would throw.
+          foreach (Squadron squadron in this.Squadrons.FindAll(s => s.key.Equals(sqn.key) && s.InServiceDate < sqn.InServiceDate))
+            squadron.skin = "REMOVE";
+          bool upgraded = this.Squadrons.Exists(s => s.key.Equals(sqn.key) && s.skin.Equals("REMOVE"));
+          if (sqn.army == this.PlayerArmy)
+          {
+            if (upgraded)
+              this.reallocs.Add(sqn.name + " upgraded to " + this.Designation(sqn.classAir));
+            else
+              this.reallocs.Add(sqn.name + " arrived with " + this.Designation(sqn.classAir));
+          }
+          if (sqn.Airfield.army != sqn.army)
+            this.TryReallocateSquadron(sqn);
+        }
       }
-      this.Squadrons.RemoveAll((Predicate<Squadron>) (s => s.skin.Equals("REMOVE")));
+      this.Squadrons.RemoveAll(s => s.skin.Equals("REMOVE"));
     }
 
     private void RunDynMis()
@@ -443,7 +430,7 @@ namespace il2dover
         {
           // ReadWrite sharing lets the game keep writing the log while it is read. The whole file
           // is scanned, so the last stop or new-mission line decides missionEnd.
-          Stream stream = (Stream) File.Open(this.eventlog, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+          Stream stream = File.Open(this.eventlog, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
           StreamReader streamReader = new StreamReader(stream);
           for (string str = streamReader.ReadLine(); str != null; str = streamReader.ReadLine())
           {
