@@ -116,8 +116,8 @@ namespace il2dover
                         if (fields[1].EndsWith("_Harbour")) spTarget = PortByKey(fields[1]);
                         StationaryPos wotan = WotanStations.Find(delegate(StationaryPos w) { return w.key.Equals(fields[1]); });
                         if (wotan != null) spTarget = wotan;
-                        StationaryPos i = Industries.Find(delegate(StationaryPos w) { return w.key.Equals(fields[1]); });
-                        if (i != null) spTarget = i;
+                        StationaryPos industry = Industries.Find(delegate(StationaryPos w) { return w.key.Equals(fields[1]); });
+                        if (industry != null) spTarget = industry;
                         break;
                     case "Airport":
                         apTarget = AirportByKey(fields[1]);
@@ -141,44 +141,44 @@ namespace il2dover
                         sqnDynMis.aircrafts.Clear();
                         break;
                     case "AC":
-                        Aircraft x = new Aircraft(fields);
-                        if (sqnDynMis != null) sqnDynMis.aircrafts.Add(x);   // not for an ignored SQN
+                        Aircraft ac = new Aircraft(fields);
+                        if (sqnDynMis != null) sqnDynMis.aircrafts.Add(ac);   // not for an ignored SQN
                         break;
                     case "MM":
-                        MissionMarker y = new MissionMarker(fields);
-                        MissionMarkers.Add(y);
+                        MissionMarker marker = new MissionMarker(fields);
+                        MissionMarkers.Add(marker);
                         break;
                     case "AP":
-                        Airport ag = AirportByKey(fields[1]);
-                        ag.bombed = int.Parse(fields[2]);
+                        Airport airport = AirportByKey(fields[1]);
+                        airport.bombed = int.Parse(fields[2]);
                         break;
                     case "RP":
                     case "BP":
-                        StationaryPos ap = PortByKey(fields[1]);
-                        ap.bombed = int.Parse(fields[2]);
+                        StationaryPos port = PortByKey(fields[1]);
+                        port.bombed = int.Parse(fields[2]);
                         break;
                     case "CH":
-                        StationaryPos @as = ChainHomeRadarByKey(fields[1]);
-                        @as.bombed = int.Parse(fields[2]);
+                        StationaryPos radar = ChainHomeRadarByKey(fields[1]);
+                        radar.bombed = int.Parse(fields[2]);
                         break;
                     case "NF":
-                        StationaryPos by = NavalPositions.Find(delegate(StationaryPos n) { return n.key.Equals(fields[1]); });
+                        StationaryPos position = NavalPositions.Find(delegate(StationaryPos n) { return n.key.Equals(fields[1]); });
                         // Field 1 is the position key, field 2 is passed to the fleet constructor,
                         // and field 3 is the station key.
-                        nfDyn = new NavalFleet(by, int.Parse(fields[2]));
+                        nfDyn = new NavalFleet(position, int.Parse(fields[2]));
                         nfDyn.Station = NavalPositions.Find(delegate(StationaryPos n) { return n.key.Equals(fields[3]); });
                         NavalFleets.Add(nfDyn);
                         break;
                     case "FS":
-                        Ship cf = new Ship((fields[1]), (fields[2]), 0, 0, 0);
-                        cf.country = fields[3];
-                        cf.skin = fields[4];
-                        cf.turnsToArrive = Int32.Parse(fields[5]);
-                        cf.turnsToWithdraw = Int32.Parse(fields[6]);
-                        FleetShips.Add(cf);
+                        Ship ship = new Ship(fields[1], fields[2], 0, 0, 0);
+                        ship.country = fields[3];
+                        ship.skin = fields[4];
+                        ship.turnsToArrive = Int32.Parse(fields[5]);
+                        ship.turnsToWithdraw = Int32.Parse(fields[6]);
+                        FleetShips.Add(ship);
                         // Each ship is held both in the global FleetShips list and in the current
                         // fleet.
-                        nfDyn.Ships.Add(cf);
+                        nfDyn.Ships.Add(ship);
                         break;
                     default:
                         break;
@@ -201,8 +201,8 @@ namespace il2dover
             });
             // Only aircraft with a non-empty key are counted. For example, 12 aircraft with 3
             // blank keys give inAirgroup = 9.
-            foreach (Squadron v in Squadrons)
-                v.inAirgroup = v.aircrafts.FindAll(delegate(Aircraft a)
+            foreach (Squadron sqn in Squadrons)
+                sqn.inAirgroup = sqn.aircrafts.FindAll(delegate(Aircraft a)
                     {
                         return a.key.Length > 0;
                     }).Count;
@@ -222,8 +222,8 @@ namespace il2dover
             // The flag is true only when every marker's army equals its owner. An empty marker
             // list leaves it true.
             bordersRestored = true;
-            foreach (MissionMarker x in MissionMarkers)
-                if (x.army != x.owner)
+            foreach (MissionMarker mm in MissionMarkers)
+                if (mm.army != mm.owner)
                     bordersRestored = false;
 
             // Battle in progress or not 
@@ -362,8 +362,8 @@ namespace il2dover
                                     break;
                                 case "invasion":
                                     string[] options = values[1].Split(new char[] {','}, StringSplitOptions.RemoveEmptyEntries);
-                                    foreach (string x in options)
-                                        InvasionOptions.Add(x);
+                                    foreach (string option in options)
+                                        InvasionOptions.Add(option);
                                     break;
                                 case "highoctane":
                                     this.dtHighOctane = GetDateTime(values[1]);
@@ -375,18 +375,18 @@ namespace il2dover
                                     this.ProdLW = Int32.Parse(values[1]);
                                     break;
                                 case "stages":
-                                    string[] x1 = values[1].Split(new char[] {','}, StringSplitOptions.RemoveEmptyEntries);
-                                    foreach(string x in x1)
-                                        Stages.Add(new Stage(x.Substring(x.IndexOf('.') + 1), GetDateTime(x.Substring(0, x.IndexOf('.')))));
+                                    string[] stageEntries = values[1].Split(new char[] {','}, StringSplitOptions.RemoveEmptyEntries);
+                                    foreach(string entry in stageEntries)
+                                        Stages.Add(new Stage(entry.Substring(entry.IndexOf('.') + 1), GetDateTime(entry.Substring(0, entry.IndexOf('.')))));
                                     break;
                                 default:
                                     // Any other key names an existing stage, so stage-name lines
                                     // must come after the stages line to take effect.
-                                    Stage y = Stages.Find(delegate(Stage s) {return s.key.Equals(values[0]);});
-                                    if (y != null)
+                                    Stage stage = Stages.Find(delegate(Stage s) {return s.key.Equals(values[0]);});
+                                    if (stage != null)
                                     {
-                                        y.name[1] = values[1].Replace('_', ' ');
-                                        y.name[2] = values[2].Replace('_', ' ');
+                                        stage.name[1] = values[1].Replace('_', ' ');
+                                        stage.name[2] = values[2].Replace('_', ' ');
                                     }
                                     break;
                             }
