@@ -15,8 +15,8 @@ namespace il2dover
 
         private void bgW_Completed(object sender, RunWorkerCompletedEventArgs e) {
             bool runFinished = false;
-            int newMission = 0;
-            List<String> lMission;
+            int winner = 0;
+            List<String> missionLines;
             Stream fs;
             StreamReader r;
             string eventline;
@@ -39,7 +39,7 @@ namespace il2dover
                     missionEnd = false;
                     ConvoyDetected = false;
 
-                    lMission = new List<string>();
+                    missionLines = new List<string>();
                     // FileShare.ReadWrite lets the log be opened even while another process still
                     // holds it open for writing.
                     fs = File.Open(eventlog, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
@@ -48,8 +48,8 @@ namespace il2dover
                     while (eventline != null) {
                         // Each "dynmis start" line empties the buffer, so only the lines from the
                         // last start marker onward are scored. The marker line itself is kept.
-                        if (eventline.ToLower().Contains("dynmis start")) lMission.Clear();
-                        lMission.Add(eventline);
+                        if (eventline.ToLower().Contains("dynmis start")) missionLines.Clear();
+                        missionLines.Add(eventline);
                         eventline = r.ReadLine();
                     }
                     r.Close();
@@ -61,7 +61,7 @@ namespace il2dover
                     // the log is needed before the campaign moves on.
                     playerTookOff = (cboxTakeoff.Text.Equals("Airstart"));
                     
-                    foreach (String s in lMission) {
+                    foreach (String s in missionLines) {
                         if (s.ToLower().Contains("playerwasairborne")) playerTookOff = true;
                         if (s.ToLower().Contains("playerlandedat")) LandedReturn = true;
                         if (s.ToLower().Contains("recon success")) {
@@ -96,20 +96,20 @@ namespace il2dover
                             }
                         }
                         if (s.ToLower().Contains("destroyedactor:")) {
-                            String ak = s.Substring(s.IndexOf(":") + 2);
-                            if (ak.Contains(".")) {
+                            String actor = s.Substring(s.IndexOf(":") + 2);
+                            if (actor.Contains(".")) {
                                 // The squadron key keeps everything up to and including the first
                                 // character after the last dot, so several aircraft keys map to
                                 // one squadron.
-                                String aKey = ak.Substring(0, ak.LastIndexOf(".") + 2);
-                                Squadron targetSqn = SquadronByKey(aKey);
+                                String sqnKey = actor.Substring(0, actor.LastIndexOf(".") + 2);
+                                Squadron targetSqn = SquadronByKey(sqnKey);
                                 if (targetSqn != null) {
                                     // The destroyed aircraft is only flagged here. CreateMission
                                     // removes flagged aircraft before the next mission, after
                                     // resetting keys.
                                     targetSqn.inventory -= 1;
                                     foreach (Aircraft ac in targetSqn.aircrafts) {
-                                        if (ac.key.Equals(ak.Split(' ')[0])) {
+                                        if (ac.key.Equals(actor.Split(' ')[0])) {
                                             ac.skin = "REMOVE";
                                             break;
                                         }
@@ -119,7 +119,7 @@ namespace il2dover
                                 // The text after "=" plus two characters is parsed as an army
                                 // number. A kill of army 2 credits Red and army 1 credits Blue;
                                 // anything else counts for neither side.
-                                if (ak.Contains(" == ")) iArmy = Int32.Parse(ak.Substring(ak.IndexOf("=") + 2));
+                                if (actor.Contains(" == ")) iArmy = Int32.Parse(actor.Substring(actor.IndexOf("=") + 2));
                                 switch (iArmy) {
                                     case 2: RedAKills++; break;
                                     case 1: BlueAKills++; break;
@@ -130,17 +130,17 @@ namespace il2dover
                                 // A ground-kill line starting with "Aircraft" charges
                                 // TargetSquadron. It flags the last aircraft that has no key,
                                 // which covers aircraft without a key.
-                                if (ak.StartsWith("Aircraft") && TargetSquadron != null) {
+                                if (actor.StartsWith("Aircraft") && TargetSquadron != null) {
                                     TargetSquadron.inventory -= 1;
                                     Aircraft targetaircraft = TargetSquadron.aircrafts.FindLast(
-                                        unusedone => unusedone.key.Length == 0);
+                                        ac => ac.key.Length == 0);
                                     if (targetaircraft != null) targetaircraft.skin = "REMOVE";
                                 }
                                 int iGArmy = 0;
-                                if (ak.Contains("==")) iGArmy = Int32.Parse(ak.Substring(ak.IndexOf("==") + 3));
+                                if (actor.Contains("==")) iGArmy = Int32.Parse(actor.Substring(actor.IndexOf("==") + 3));
                                 // When both markers are present, the " = " form decides, because
                                 // it is checked last.
-                                if (ak.Contains(" = ")) iGArmy = Army(ak.Substring(ak.IndexOf("=") + 2));
+                                if (actor.Contains(" = ")) iGArmy = Army(actor.Substring(actor.IndexOf("=") + 2));
                                 switch (iGArmy) {
                                     case 2: RedGKills++; break;
                                     case 1: BlueGKills++; break;
@@ -148,7 +148,7 @@ namespace il2dover
                                 }
                                 // Early-mission-exit kills are already part of the ground-kill
                                 // count. This only tallies them so the briefing can report them.
-                                if (ak.Contains("EarlyMissionExit")) {
+                                if (actor.Contains("EarlyMissionExit")) {
                                     switch (iGArmy) {
                                         case 2: RedEMEKills++; break;
                                         case 1: BlueEMEKills++; break;
@@ -158,7 +158,7 @@ namespace il2dover
                             }
                             
                             // Each destroyed ship pushes dtHighOctane back another 3 days.
-                            if (ak.Split(' ')[0].EndsWith("_Ship")) dtHighOctane = dtHighOctane.AddDays(3);  //extra wait 3 days
+                            if (actor.Split(' ')[0].EndsWith("_Ship")) dtHighOctane = dtHighOctane.AddDays(3);  //extra wait 3 days
                         }
                         // When the log holds several requests, only the last one is kept.
                         if (s.ToLower().Contains("reallocrequest:")) ReallocToAirportKey = s.Substring(s.IndexOf(":") + 2);
@@ -184,23 +184,22 @@ namespace il2dover
                     // In debug mode Red always wins 2 to 1.
                     if (odenDebug) { RedScore = 2; BlueScore = 1; }
 
-                    if (RedScore > BlueScore) newMission = 1;
-                    if (BlueScore > RedScore) newMission = 2;
+                    if (RedScore > BlueScore) winner = 1;
+                    if (BlueScore > RedScore) winner = 2;
                     // On a tie rnd.Next(100) yields 0..99, so each side wins with 50% chance.
-                    // After this newMission is always 1 or 2.
-                    if (newMission == 0) newMission = (50 <= rnd.Next(100)) ?  1 : 2; //random
+                    // After this winner is always 1 or 2.
+                    if (winner == 0) winner = (50 <= rnd.Next(100)) ?  1 : 2; //random
                    
                 
 
-                    // prevGround is the losing side. The marker changes hands only if the loser
-                    // held it.
-                    int prevGround = (newMission == 1) ? 2 : 1;
-                    String s_coalition = (newMission == 1) ? CoalitionRed() : CoalitionBlue();
+                    // The marker changes hands only if the loser held it.
+                    int loser = (winner == 1) ? 2 : 1;
+                    String s_coalition = (winner == 1) ? CoalitionRed() : CoalitionBlue();
                     mainEvents.Add(CountryOwnership(s_coalition) + " victory");
 
                     if (mmTarget != null) {
-                        if (mmTarget.army == prevGround) {
-                            mmTarget.army = newMission;  // change mapmarker loosing side to win side
+                        if (mmTarget.army == loser) {
+                            mmTarget.army = winner;  // change mapmarker loosing side to win side
                             // A breakthrough needs more than 10 points and more than double the
                             // other side: 12 to 5 qualifies, 12 to 6 does not.
                             bool BreakThrough = (RedScore > 10 && RedScore > 2 * BlueScore)
@@ -211,7 +210,7 @@ namespace il2dover
                                 // the next mission from the campaign-holder branch.
                                 mmTarget = SelectNextMissionMarker(mmTarget);
                                 if (mmTarget != null) {
-                                    mmTarget.army = newMission;
+                                    mmTarget.army = winner;
                                     mainEvents.Add("and captured " + mmTarget.name + " later that same day");
                                 }
                             }
@@ -306,24 +305,20 @@ namespace il2dover
 
                     //Default attacker = winner
                     if (VicRatio > 0 && AirWarDateLimit > gameDateTime) AttackSide = DateLimitArmy;
-                    else AttackSide = newMission;
+                    else AttackSide = winner;
                     // The campaign only advances if the player got airborne. Otherwise the same
                     // turn is played again.
                     runFinished = playerTookOff;
                     
                     //Airbase bombed-path ends here:
                     //
-                    String s1 = PlayerMission;
                     if (spTarget != null) {
-                        s1 += "\n" + spTarget.key + " repaired in " + spTarget.bombed.ToString() + " days";
                         if (Ports.Exists(p => p.key.Equals(spTarget.key))) {
                             // Bombing a port owned by army 1 delays dtHighOctane by Blue's bomb
                             // points; bombing one owned by any other army delays it by Red's.
                             if (spTarget.army == 1) dtHighOctane = dtHighOctane.AddDays(BlueBMB); else dtHighOctane = dtHighOctane.AddDays(RedBMB);
                         }
                     }
-                    if (apTarget != null) s1 += "\n" + apTarget.name + " repaired in "
-                        + apTarget.bombed.ToString() + " days";
                    
                 }
             }
@@ -341,9 +336,9 @@ namespace il2dover
                 TotalRedGKills += RedGKills;
                 TotalBlueAKills += BlueAKills;
                 TotalBlueGKills += BlueGKills;
-                // runFinished is only set after newMission was decided, so the else branch here
+                // runFinished is only set after winner was decided, so the else branch here
                 // always means a Blue victory.
-                if (newMission == 1) TotalRedVictories++; else TotalBlueVictories++;
+                if (winner == 1) TotalRedVictories++; else TotalBlueVictories++;
 
                 if (DaysPerTurn > 0) {
                     // A detected convoy advances the clock by only 4 hours, with no production and
@@ -440,12 +435,11 @@ namespace il2dover
                 // mission is written instead of a new one.
                 if (CheckNextTargetForCampaignVictory()) {
                             bnStart.PerformClick();             //Stop
-                            CreateEndMission(newMission);       //save campaignover               
+                            CreateEndMission(winner);       //save campaignover               
                 
                 } else {
                     UpgradeSquadrons();
-                    bool recreate = false;
-                    CreateMission(recreate);
+                    CreateMission(false);
                 }
                 
             }
