@@ -142,7 +142,7 @@ namespace il2dover
             if (strSkin.Length == 0)
                 strSkin = "Default";
                 
-            // abc[bort] is evaluated for both armies before line 142 overwrites it, so bort
+            // abc[bort] is evaluated for both armies before the army 2 line overwrites it, so bort
             // must be a valid abc index even for army 2.
             string strTail = "set tailnumber '" + abc[PlayerAircraft.bort] + "' (or empty), serialno. '" + PlayerAircraft.serial + "', skin '" + strSkin + "'";
             
@@ -255,14 +255,14 @@ namespace il2dover
 
                 if (sites.Count == 0)
                 {
-                    List<Airport> Airports = SortedAirports(PlayerSquadron.army == 2 ? 1 : 2, PlayerSquadron.Pos2d(), PlayerSquadron.type.Equals(PlaneType.SEARESCUE));
+                    List<Airport> enemyAirports = SortedAirports(PlayerSquadron.army == 2 ? 1 : 2, PlayerSquadron.Pos2d(), PlayerSquadron.type.Equals(PlaneType.SEARESCUE));
 
-                    Airport tAP = Airports[0];
+                    Airport tAP = enemyAirports[0];
 
                     // With more than four airports, one of the four nearest is picked at random.
                     // Otherwise the nearest is used, and at least one must exist.
-                    if (Airports.Count > 4)
-                        tAP = Airports[rnd.Next(4)];
+                    if (enemyAirports.Count > 4)
+                        tAP = enemyAirports[rnd.Next(4)];
 
                     if (populatedAirports.Contains(tAP.key))
                         ActivateAirport(tAP);
@@ -293,14 +293,12 @@ namespace il2dover
 
                 if (missionChiefs.Count + sites.Count == 0)
                 {
-                    bool dhEligible = false;
+                    List<Airport> enemyAirports = SortedAirports(PlayerSquadron.army == 2 ? 1 : 2, PlayerSquadron.Pos2d(), false);
 
-                    List<Airport> Airports = SortedAirports(PlayerSquadron.army == 2 ? 1 : 2, PlayerSquadron.Pos2d(), dhEligible);
+                    Airport tAP = enemyAirports[0];
 
-                    Airport tAP = Airports[0];
-
-                    if (Airports.Count > 4)
-                        tAP = Airports[rnd.Next(4)];
+                    if (enemyAirports.Count > 4)
+                        tAP = enemyAirports[rnd.Next(4)];
 
                     if (populatedAirports.Contains(tAP.key))
                         ActivateAirport(tAP);
@@ -346,14 +344,12 @@ namespace il2dover
                                     }
                                     else
                                     {
-                                        bool dhEligible = false;
+                                        List<Airport> enemyAirports = SortedAirports(PlayerSquadron.army == 2 ? 1 : 2, PlayerSquadron.Pos2d(), false);
 
-                                        List<Airport> Airports = SortedAirports(PlayerSquadron.army == 2 ? 1 : 2, PlayerSquadron.Pos2d(), dhEligible);
+                                        Airport tAP = enemyAirports[0];
 
-                                        Airport tAP = Airports[0];
-
-                                        if (Airports.Count > 4)
-                                            tAP = Airports[rnd.Next(4)];
+                                        if (enemyAirports.Count > 4)
+                                            tAP = enemyAirports[rnd.Next(4)];
 
                                         if (populatedAirports.Contains(tAP.key))
                                             ActivateAirport(tAP);
@@ -374,14 +370,12 @@ namespace il2dover
                             {
                                 if (PlayerSquadron.type.Equals(PlaneType.DIVEBOMBER))
                                 {
-                                    bool dhEligible = false;
+                                    List<Airport> enemyAirports = SortedAirports(PlayerSquadron.army == 2 ? 1 : 2, PlayerSquadron.Pos2d(), false);
 
-                                    List<Airport> Airports = SortedAirports(PlayerSquadron.army == 2 ? 1 : 2, PlayerSquadron.Pos2d(), dhEligible);
+                                    Airport tAP = enemyAirports[0];
 
-                                    Airport tAP = Airports[0];
-
-                                    if (Airports.Count > 4)
-                                        tAP = Airports[rnd.Next(4)];
+                                    if (enemyAirports.Count > 4)
+                                        tAP = enemyAirports[rnd.Next(4)];
 
                                     if (populatedAirports.Contains(tAP.key))
                                         ActivateAirport(tAP);
@@ -468,8 +462,8 @@ namespace il2dover
                     if (sRoute.Count > 2 && 50 > rnd.Next(100))
                         cRouteEnd = SortedStationaryPositions(cRouteStart.Pos2d(), sRoute)[2];
 
-                    string cKNoun = "";
-                    string cKVerb = "";
+                    string weapons = "";
+                    string detonator = "";
 
                     TargetDescr = "Supply Convoy";
 
@@ -480,13 +474,13 @@ namespace il2dover
                     
                     // With an anti-ship loadout four aircraft attack the convoy. Otherwise a
                     // single aircraft shadows it as recon.
-                    if (GetLoadout(PlayerSquadron, LoadoutType.Antiship, ref cKNoun, ref cKVerb))
+                    if (GetLoadout(PlayerSquadron, LoadoutType.Antiship, ref weapons, ref detonator))
                     {
                         ag = CreateAirgroup(PlayerSquadron, "GATTACK_TARG", endPos, maxalt, targetKeys.ToArray(), 4);
                         break;
                     }
                     
-                    GetLoadout(PlayerSquadron, LoadoutType.Default, ref cKNoun, ref cKVerb); // PlaneType.SEARESCUE, PlaneType.TORPEDOBOMBER, PlaneType.MARITIME
+                    GetLoadout(PlayerSquadron, LoadoutType.Default, ref weapons, ref detonator); // PlaneType.SEARESCUE, PlaneType.TORPEDOBOMBER, PlaneType.MARITIME
 
                     ag = CreateAirgroup(PlayerSquadron, "RECON", endPos, maxalt, targetKeys.ToArray(), 1);                    
                     misTriggers.Add(ag.MisLineTriggerGroup("RECON", endPos, 2000, ag.key));
@@ -522,9 +516,9 @@ namespace il2dover
             // random pick.
             if (ag == null)
             {
-                List<Airport> Airports = SortedAirports(PlayerSquadron.army == 2 ? 1 : 2, PlayerSquadron.Pos2d(), PlayerSquadron.type.Equals(PlaneType.SEARESCUE));
+                List<Airport> enemyAirports = SortedAirports(PlayerSquadron.army == 2 ? 1 : 2, PlayerSquadron.Pos2d(), PlayerSquadron.type.Equals(PlaneType.SEARESCUE));
 
-                Airport tAP = Airports[0];
+                Airport tAP = enemyAirports[0];
 
                 if (populatedAirports.Contains(tAP.key))
                     ActivateAirport(tAP);
@@ -625,13 +619,13 @@ namespace il2dover
                                 if (intercSquadron.Pos2d().distance(ref p3) > ag.target2d.distance(ref p3))
                                     inter_index++;
 
-                                double interceptdistanceratio = ag.waypoints[0].Pos2d().distance(ref ag.target2d);
+                                double nearestDistance = ag.waypoints[0].Pos2d().distance(ref ag.target2d);
                                 
                                 foreach (Waypoint w2 in ag.waypoints)
                                 {
-                                    if (interceptdistanceratio > w2.Pos2d().distance(ref ag.target2d))
+                                    if (nearestDistance > w2.Pos2d().distance(ref ag.target2d))
                                     {
-                                        interceptdistanceratio = w2.Pos2d().distance(ref ag.target2d);
+                                        nearestDistance = w2.Pos2d().distance(ref ag.target2d);
                                         w3 = w2;
                                     }
                                 }
@@ -657,16 +651,16 @@ namespace il2dover
                     }
                 }
 
-                bool lc = false;
+                bool lowCover = false;
                 
                 // rnd.Next(100) < 50 hits 0..49, exactly half of the draws, and only escorts by
                 // fighter types are ever left as low cover.
                 if (strIntercept == "AATTACK_FIGHTERS")
-                    lc = rnd.Next(100) < 50; // low cover for 50 percent of the flights
+                    lowCover = rnd.Next(100) < 50; // low cover for 50 percent of the flights
                 
                 // This runs only when the radar did not produce an interceptor and the flight is
                 // not left as low cover.
-                if (agIntercept == null && !lc)
+                if (agIntercept == null && !lowCover)
                 {
                     int t_numplanes = ag.planes;
 
