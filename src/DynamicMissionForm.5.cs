@@ -52,10 +52,10 @@ namespace il2dover
                 // 16092 m gets no probes.
                 for (int i = 1; i < (int)(airgroupTarget.FlightDistance() / 8046.0); i++)
                 {
-                    Point2d x = calcPos(start, i * 8046, angle);
-                    foreach (StationaryPos sP in SortedStationaryPositions(x, Towns))
+                    Point2d probe = calcPos(start, i * 8046, angle);
+                    foreach (StationaryPos sP in SortedStationaryPositions(probe, Towns))
                     {
-                        if ((!sP.key.Equals(towncheck)) && (sP.Pos2d().distance(ref x) < 16093.0))
+                        if ((!sP.key.Equals(towncheck)) && (sP.Pos2d().distance(ref probe) < 16093.0))
                         {
                             if (!heavysites.Exists(delegate(StationaryPos a) { return (a.key.Equals(sP.key)); }))
                             {
@@ -63,9 +63,9 @@ namespace il2dover
                             }
                         }
                     }
-                    foreach (Airport ap in SortedAirports(0, x, false))
+                    foreach (Airport ap in SortedAirports(0, probe, false))
                     {
-                        if ((ap.startAlt == 0) && (ap.Pos2d().distance(ref x) < 16093.0))
+                        if ((ap.startAlt == 0) && (ap.Pos2d().distance(ref probe) < 16093.0))
                         {
                             if (!lightsites.Exists(delegate(Airport a) { return (a.key.Equals(ap.key)); }))
                             {
@@ -87,12 +87,12 @@ namespace il2dover
             // route and around the target.
             lightsites.Reverse();
             Squadron struck = this.TargetSquadron;   // ActivateAirport below overwrites it
-            int num = 3 * StrikeSquadrons;
+            int airportsLeft = 3 * StrikeSquadrons;
             foreach (Airport ap in lightsites)
             {
                 // At most 3 * StrikeSquadrons airports are activated and defended. Zero strike
                 // squadrons means none are.
-                if (num-- > 0)
+                if (airportsLeft-- > 0)
                 {
                     String country = (ap.army == 2) ? ArmyBlue[rnd.Next(ArmyBlue.Count)] : ArmyRed[rnd.Next(ArmyRed.Count)];
                     if (ap.army == 1)
@@ -143,7 +143,7 @@ namespace il2dover
                 classAir = (rnd.Next(100) >= 66) ? "Aircraft.GladiatorMkII" : "Aircraft.DH82A";
             }
             String country = (ap.army == 2) ? ArmyBlue[rnd.Next(ArmyBlue.Count)] : ArmyRed[rnd.Next(ArmyRed.Count)];
-            int num = 15;
+            int planesLeft = 15;
             // This field is reset on every call and ends up holding the last squadron based at
             // this airport, or null if none is. ActivateAirdefences keeps the struck squadron
             // aside and puts it back after its loop.
@@ -154,7 +154,7 @@ namespace il2dover
                 {
                     classAir = sqn.classAir;
                     country = sqn.country;
-                    num = sqn.inventory - sqn.inAirgroup;
+                    planesLeft = sqn.inventory - sqn.inAirgroup;
                     TargetSquadron = sqn;
                 }
             }
@@ -169,9 +169,8 @@ namespace il2dover
             {
                 if (rnd.Next(100) < 33)
                 {
-                    Point2d x2 = new Point2d(0, 0);
-                    x2 = calcPos(pos.Pos2d(), 30 + rnd.Next(5), 270.0 - pos.Direction);
-                    StationaryPos s = new StationaryPos("AirfieldVehicle", x2.x, x2.y, (double)rnd.Next(360), ap.army);
+                    Point2d pt = calcPos(pos.Pos2d(), 30 + rnd.Next(5), 270.0 - pos.Direction);
+                    StationaryPos s = new StationaryPos("AirfieldVehicle", pt.x, pt.y, rnd.Next(360), ap.army);
                     // The key is built from StaticIndex before the increment below, so it matches
                     // the index given to StationaryVehicle. The optional second vehicle is not
                     // added to any target list.
@@ -189,8 +188,8 @@ namespace il2dover
                     misStationary.Add(s.StationaryVehicle(StaticIndex++, avt[rnd.Next(avt.Count)], country));
                     if (33 > rnd.Next(100))
                     {
-                        x2 = calcPos(x2, 10 + rnd.Next(5), rnd.Next(360));
-                        StationaryPos s2 = new StationaryPos("AirfieldVehicle", x2.x, x2.y, (double)rnd.Next(360), ap.army);
+                        pt = calcPos(pt, 10 + rnd.Next(5), rnd.Next(360));
+                        StationaryPos s2 = new StationaryPos("AirfieldVehicle", pt.x, pt.y, rnd.Next(360), ap.army);
                         misStationary.Add(s2.StationaryVehicle(StaticIndex++, avt[rnd.Next(avt.Count)], country));
                     }
                 }
@@ -202,7 +201,7 @@ namespace il2dover
                         // if no squadron is based here. Once the cap is reached, or if inventory
                         // minus inAirgroup is zero or negative, parkings get camouflage nets
                         // instead.
-                        if (num-- > 0)
+                        if (planesLeft-- > 0)
                         {
                             targetKeys.Add("Aircraft" + StaticIndex.ToString());
                             if (ap.army == 2)
@@ -358,17 +357,17 @@ namespace il2dover
                 {
                     int red = 0;
                     int blue = 0;
-                    foreach (Squadron Army in Squadrons)
+                    foreach (Squadron sqn in Squadrons)
                     {
-                        if (Army.active == true)
+                        if (sqn.active == true)
                         {
-                            if (Army.army == 2)
+                            if (sqn.army == 2)
                             {
-                                blue += Army.inventory;
+                                blue += sqn.inventory;
                             }
                             else
                             {
-                                red += Army.inventory;
+                                red += sqn.inventory;
                             }
                         }
                     }
@@ -535,8 +534,8 @@ namespace il2dover
             }
             // The start point is chosen at random among points within 80 miles. If it lies in the
             // second half of the route, the route is reversed so that the following points exist.
-            StationaryPos closestSp = filteredRoute[rnd.Next(filteredRoute.Count)];
-            int index = route.IndexOf(closestSp);
+            StationaryPos startSp = filteredRoute[rnd.Next(filteredRoute.Count)];
+            int index = route.IndexOf(startSp);
             if (index > (route.Count / 2))
             {
                 route.Reverse();
@@ -557,8 +556,7 @@ namespace il2dover
             ConvoyMission.Clear();
             ConvoyMission.Add(ReconRoute[index + 1]);
             ConvoyMission.Add(ReconRoute[index + 2]);
-            bool highlightSquadrons = true;
-            Squadron pSqn = SuitableSquadron(PlaneType.RECON, 0.0, playerTarget2d, 1, army, highlightSquadrons);
+            Squadron pSqn = SuitableSquadron(PlaneType.RECON, 0.0, playerTarget2d, 1, army, true);
             if (pSqn == null)
             {
                 return (false);
