@@ -12,26 +12,26 @@ namespace il2dover
         {
             targetKeys.Clear();
             // Only unbombed industries are candidates, nearest first.
-            List<StationaryPos> temp = SortedStationaryPositions(pt2d, Industries).FindAll(
+            List<StationaryPos> industries = SortedStationaryPositions(pt2d, Industries).FindAll(
                 p => p.bombed == 0);
-            if (temp.Count == 0)
+            if (industries.Count == 0)
             {
                 return false;
             }
-            StationaryPos t2 = temp[0];
+            StationaryPos factory = industries[0];
             // With four or more candidates, one of the nearest four is picked at random; otherwise
             // the nearest is used.
-            if (temp.Count > 3)
+            if (industries.Count > 3)
             {
-                t2 = temp[rnd.Next(4)];
+                factory = industries[rnd.Next(4)];
             }
-            playerTarget2d = t2.Pos2d();
-            spTarget = t2;
+            playerTarget2d = factory.Pos2d();
+            spTarget = factory;
             TargetDescr = IndustryTown(playerTarget2d);
             MainTargetDescr = TargetDescr;
             targetKeys.Add(spTarget.key);
             // Army 2 gets the "gb" industry; any other army gets "de".
-            misStationary.Add(t2.Industry(army == 2 ? "gb" : "de"));
+            misStationary.Add(factory.Industry(army == 2 ? "gb" : "de"));
             for(int i = 0; i < strikes; i++)
             {
                 // Each strike tries a 9-plane package, then 6, then 3.
@@ -122,14 +122,12 @@ namespace il2dover
                 {
                     case 0:
                         {
-                            bool v = true;
-                            CreateHAASite(p, TargetTown.country, v);
+                            CreateHAASite(p, TargetTown.country, true);
                         }
                         break;
                     case 1:
                         {
-                            bool v = true;
-                            CreateLAASite(p, TargetTown.country, v);
+                            CreateLAASite(p, TargetTown.country, true);
                         }
                         break;
                     default:
@@ -193,8 +191,7 @@ namespace il2dover
                     p.y.ToString("F2", NumberFormatInfo.InvariantInfo) + " " +
                     (-(90 + p.Direction)).ToString("F2", NumberFormatInfo.InvariantInfo));
                     StaticIndex++;
-                bool v = true;
-                CreateHAA(p,this.TargetTown.country, v);
+                CreateHAA(p,this.TargetTown.country, true);
             }
 
             // Landings are only tried once borders are restored or VicRatio is zero.
@@ -224,7 +221,7 @@ namespace il2dover
             TargetDescr = DefendingArmyUnit.name + " positions at " + mm.name;
             MainTargetDescr = TargetDescr;
 
-            PlaneType t2 = PlaneType.BOMBER;
+            PlaneType planeType = PlaneType.BOMBER;
             List<StationaryPos> strikeSites = new List<StationaryPos>();
             strikeSites.AddRange(this.TargetTown.sites);
             strikeSites.AddRange(this.TargetTown.fortressAAsites);
@@ -239,13 +236,13 @@ namespace il2dover
             {
                 // Each fallback size picks a fresh random site, so repeats are possible.
                 // targetKeys holds only the AT gun keys added above and may be empty.
-                if (!this.CreatePackage(t2, 9, "GATTACK_POINT", strikeSites[rnd.Next(strikeSites.Count)].Pos2d(),
+                if (!this.CreatePackage(planeType, 9, "GATTACK_POINT", strikeSites[rnd.Next(strikeSites.Count)].Pos2d(),
                     targetKeys.ToArray(), AttackSide))
                 {
-                    if (!this.CreatePackage(t2, 6, "GATTACK_POINT", strikeSites[rnd.Next(strikeSites.Count)].Pos2d(),
+                    if (!this.CreatePackage(planeType, 6, "GATTACK_POINT", strikeSites[rnd.Next(strikeSites.Count)].Pos2d(),
                         targetKeys.ToArray(), AttackSide))
                     {
-                        if (!this.CreatePackage(t2, 3, "GATTACK_POINT", strikeSites[rnd.Next(strikeSites.Count)].Pos2d(),
+                        if (!this.CreatePackage(planeType, 3, "GATTACK_POINT", strikeSites[rnd.Next(strikeSites.Count)].Pos2d(),
                             targetKeys.ToArray(), AttackSide))
                         {
                             // Returning here skips the airport strikes and leaves playerTarget2d
@@ -280,15 +277,15 @@ namespace il2dover
                 // Routes must end within half the gap to the next town. For example, towns 4000
                 // apart accept routes ending within 2000 of the town.
                 distance = town2.Pos2d().distance(ref pt2d) / 2;
-                List<Chief> temp = new List<Chief>();
+                List<Chief> routes = new List<Chief>();
                 foreach (Chief candidate in TemplateChiefs.FindAll(c => c.type.Equals("Vehicle.MG_TA")))
                 {
                     if (candidate.End2d().distance(ref pt2d) < distance)
                     {
-                        temp.Add(candidate);
+                        routes.Add(candidate);
                     }
                 }
-                if (temp.Count != 0)
+                if (routes.Count != 0)
                 {
                     // Supply types come from the town's country first, then from its army.
                     List<Chief> sameCountry = TemplateChiefs.FindAll(c => c.country == town.country);
@@ -297,7 +294,7 @@ namespace il2dover
                     // army 1, otherwise 1.
                     MissionMarker m = SortedMissionMarkers(pt2d, town.army != 1 ? 1: 2)[0];
                     bool supplied = false;
-                    foreach (Chief route in temp)
+                    foreach (Chief route in routes)
                     {
                         // The route starts farther from the nearest enemy marker than the town is,
                         // so the column comes from the friendly side. Such routes carry supply or
@@ -393,7 +390,7 @@ namespace il2dover
                                 if (possibleChiefs.Count > 0)
                                 {
                                     possibleChiefs.Reverse();
-                                    double distancec = 100;
+                                    double spacing = 100;
                                     Chief templateChief = possibleChiefs[rnd.Next(possibleChiefs.Count)];
                                     if (templateChief.customChief)
                                     {
@@ -412,7 +409,7 @@ namespace il2dover
                                     // columns take the town's army.
                                     c3.army = templateChief.army;
                                     double direction = calcDir(route.End2d(), route.start2d);
-                                    Point2d pt2d2 = calcPos(route.start2d, distancec, direction);
+                                    Point2d pt2d2 = calcPos(route.start2d, spacing, direction);
                                     c3.misWP.Add("  " + pt2d2.x.ToString("F2", NumberFormatInfo.InvariantInfo) + " " +
                                         pt2d2.y.ToString("F2", NumberFormatInfo.InvariantInfo) +
                                          " 38.40  0 2 4.17");
@@ -427,7 +424,7 @@ namespace il2dover
                                     Point2d ptd = calcPos(c3.start2d, c3.End2d().distance(ref c3.start2d) / 2, calcDir(c3.start2d, c3.End2d()));
                                     this.TargetDescr = this.DefendingArmyUnit.parentUnit + " reinforcements at " + mm.name;
                                     CreatePackage(PlaneType.DIVEBOMBER, 4, "GATTACK_TARG", ptd, targetKeys, AttackSide);
-                                    distancec += 200.0;
+                                    spacing += 200.0;
                                 }
                             }
                         }
