@@ -209,9 +209,8 @@ namespace il2dover
         {
             targetKeys.Clear();
 
-            bool playerUs = false;
             // Army 2 searches airfields of army 1, and army 1 searches those of army 2.
-            List<Airport> airfields = SortedAirports((army == 2) ? 1 : 2, pt2d, playerUs);
+            List<Airport> airfields = SortedAirports((army == 2) ? 1 : 2, pt2d, false);
             if (airfields.Count == 0) return false;
             Airport af = airfields[0];
             // With more than 3 airfields, one of the nearest 4 is picked at random.
@@ -392,8 +391,7 @@ namespace il2dover
         bool CreatePackage(PlaneType type, int size, string action, Point2d tgt2d, string[] targetKeys, int army)
         //=========================================================
         {
-            bool AllowSeparateSquadronLocation = false;
-            Squadron sqn = SuitableSquadron(type, 0, tgt2d, size, army, AllowSeparateSquadronLocation);
+            Squadron sqn = SuitableSquadron(type, 0, tgt2d, size, army, false);
             if (sqn == null) return false;
             double alt = RecommendedAltitude(sqn.classAir);
             AirGroup ag = CreateAirgroup(sqn, action, tgt2d, alt, targetKeys, size);
