@@ -17,7 +17,6 @@ namespace il2dover
             bool usePark = sqn.Airfield.key.Equals(playerSqn.Airfield.key) || (cboxTakeoff.Text.Contains("Parking"));
             if (activatedAirports.Contains(sqn.Airfield.key)) usePark = true;
             if (sqn.Airfield.startAlt == 0) activatedAirports.Add(sqn.Airfield.key);
-            sqn.Airfield.Pos2d();
             double speed = sqn.CruiseSpeed();
             string formation = "VIC3";
             switch (sqn.type) {
@@ -79,24 +78,24 @@ namespace il2dover
             maxSlots = Math.Min(maxSlots, total);   // no flight larger than the planes there are
             if (sqn.army == 1) TotalRedSorties += total;
             else TotalBlueSorties += total;
-            string[] skinS = { "", "", "", "" };
+            string[] slots = { "", "", "", "" };
             // Each FlightSlots call takes maxSlots planes off prefQty. sqn.flights keeps counting
             // across calls, so a later group from the same squadron starts at the next free
             // flight. Example: prefQty 10, maxSlots 4, maxFlights 3 gives two flights of 4, and 2
             // planes are left over.
-            skinS[sqn.flights] = FlightSlots(sqn.flights++, maxSlots, ref prefQty);
-            while (prefQty >= maxSlots && maxFlights > sqn.flights) skinS[sqn.flights] = FlightSlots(sqn.flights++, maxSlots, ref prefQty);
+            slots[sqn.flights] = FlightSlots(sqn.flights++, maxSlots, ref prefQty);
+            while (prefQty >= maxSlots && maxFlights > sqn.flights) slots[sqn.flights] = FlightSlots(sqn.flights++, maxSlots, ref prefQty);
             // total becomes the number of planes actually placed in flights. In the example above
             // that is 10 - 2 = 8.
             total = total - prefQty;
-            double skinSum = 0;
+            double flightBits = 0;
             // Each used flight sets one bit, and the hex digit is appended to the group key.
             // Example: flights 1 and 2 give 2 + 4 = 6, so the key is gruppe + "6".
-            if (skinS[0].Length > 0) skinSum += Math.Pow(2, 0);
-            if (skinS[1].Length > 0) skinSum += Math.Pow(2, 1);
-            if (skinS[2].Length > 0) skinSum += Math.Pow(2, 2);
-            if (skinS[3].Length > 0) skinSum += Math.Pow(2, 3);
-            string subid = ((int)skinSum).ToString("X");
+            if (slots[0].Length > 0) flightBits += Math.Pow(2, 0);
+            if (slots[1].Length > 0) flightBits += Math.Pow(2, 1);
+            if (slots[2].Length > 0) flightBits += Math.Pow(2, 2);
+            if (slots[3].Length > 0) flightBits += Math.Pow(2, 3);
+            string subid = ((int)flightBits).ToString("X");
             if (sqn.key.Equals(PlayerSqnKey))
             {
                 if (playerID.Length == 0)
@@ -105,14 +104,14 @@ namespace il2dover
                     // A later match overrides an earlier one, so the player gets the highest used
                     // flight. The plane digit comes from the slot string length: "1" gives 0, "1
                     // 2" gives 1, "1 2 3" or more gives 2.
-                    if (skinS[0] != "") subplayerid = "00";
-                    if (skinS[0].Length > 1) subplayerid = "01";
-                    if (skinS[0].Length > 3) subplayerid = "02";
-                    if (skinS[1] != "") subplayerid = "10";
-                    if (skinS[1].Length > 1) subplayerid = "11";
-                    if (skinS[1].Length > 3) subplayerid = "12";
-                    if (skinS[2] != "") subplayerid = "20";
-                    if (skinS[3] != "") subplayerid = "30";
+                    if (slots[0] != "") subplayerid = "00";
+                    if (slots[0].Length > 1) subplayerid = "01";
+                    if (slots[0].Length > 3) subplayerid = "02";
+                    if (slots[1] != "") subplayerid = "10";
+                    if (slots[1].Length > 1) subplayerid = "11";
+                    if (slots[1].Length > 3) subplayerid = "12";
+                    if (slots[2] != "") subplayerid = "20";
+                    if (slots[3] != "") subplayerid = "30";
                     playerID = gruppe + subplayerid;
                     // The player group's parking is decided by the takeoff option in
                     // CreateFlightPlan, not here.
@@ -229,27 +228,26 @@ namespace il2dover
                 else
                     ac.skin = DSkin;
             }
-            SquadronIsFrench(gruppe);
-            int grpSkin = 0;
+            int acIndex = 0;
             for (int i = 0; i < 4; i++)
             {
-                if (skinS[i].Length > 0)
+                if (slots[i].Length > 0)
                 {
                     string flightID = gruppe;
                     int flightPlaneNo = 0;
-                    string[] ss = skinS[i].Split(' ');
+                    string[] ss = slots[i].Split(' ');
                     foreach (string s in ss)
                     {
                         // sqn.aircrafts must hold at least as many entries as planes placed, or
                         // this indexing throws.
-                        Aircraft ac = sqn.aircrafts[grpSkin++];
+                        Aircraft ac = sqn.aircrafts[acIndex++];
                         // In the player's squadron, a flight of one or two planes takes its first
                         // aircraft from list index 2, and the running index jumps to 3, when the
                         // list holds two more than the group's planes.
-                        if (grpSkin < 3 && ss.Length < 3 && sqn.key.Equals(PlayerSqnKey) && sqn.aircrafts.Count > total + 1)
+                        if (acIndex < 3 && ss.Length < 3 && sqn.key.Equals(PlayerSqnKey) && sqn.aircrafts.Count > total + 1)
                         {
                             ac = sqn.aircrafts[2];
-                            grpSkin = 3;
+                            acIndex = 3;
                         }
                         // Key is gruppe + flight + plane index, the same form as playerID above.
                         // Example: flight 1, plane 2 gives gruppe + "12".
@@ -298,13 +296,13 @@ namespace il2dover
                         }
                         flightPlaneNo++;
                     }
-                    skinS[i] = string.Join(" ", ss);
+                    slots[i] = string.Join(" ", ss);
                 }
             }
-            if (skinS[0].Length > 0) ag.flight0 = skinS[0];
-            if (skinS[1].Length > 0) ag.flight1 = skinS[1];
-            if (skinS[2].Length > 0) ag.flight2 = skinS[2];
-            if (skinS[3].Length > 0) ag.flight3 = skinS[3];
+            if (slots[0].Length > 0) ag.flight0 = slots[0];
+            if (slots[1].Length > 0) ag.flight1 = slots[1];
+            if (slots[2].Length > 0) ag.flight2 = slots[2];
+            if (slots[3].Length > 0) ag.flight3 = slots[3];
             
             string attackType = "";
             switch (action)
@@ -566,7 +564,6 @@ namespace il2dover
                                 targetAwpDist = awp.Pos2d().distance(ref targetAg.target2d);
                                 targetAwp = awp;
                             }
-                        double dir = calcDir(targetAg.waypoints[0].Pos2d(), targetAg.target2d);
                         ag.waypoints.Add(new Waypoint(globalWaypointIndex++, action, tgt2d, alt, speed, targetAg.key, (targetAwp.index - 1).ToString()));
                         ag.waypoints.Add(new Waypoint(globalWaypointIndex++, action, calcPos(targetAg.target2d, 0.5 * 1000, rnd.Next(360)), targetAwp.alt + 300, speed, targetAg.key, targetAwp.index.ToString()));
                     }
