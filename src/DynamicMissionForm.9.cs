@@ -21,44 +21,43 @@ namespace il2dover
 			// rnd.Next(60) is 0..59, so the offset lies between -29 and 30 degrees.
 			double dir30 = 30 - rnd.Next(60);
 			double apalt = ap.startAlt;
-			Point2d POU = ap.Pos2d();
-			Point2d POrT = calcPos(ap.Pos2d(), distForCircle / 2, dirToTarget + dir30);
-			Point2d PTou = calcPos(ap.Pos2d(), distForCircle, dirToTarget + dir30);
-			Point2d PatTarget = calcPos(tgt2d, -tarDist / 2, dirToTarget);
-			Point2d PbTarget = calcPos(tgt2d, -distForCircle, dirToTarget - dir30);
+			Point2d startPos = ap.Pos2d();
+			Point2d wp1 = calcPos(ap.Pos2d(), distForCircle / 2, dirToTarget + dir30);
+			Point2d wp2 = calcPos(ap.Pos2d(), distForCircle, dirToTarget + dir30);
+			Point2d tgtPre = calcPos(tgt2d, -tarDist / 2, dirToTarget);
 			// Applies only with no mission target set, a group of army 2 and a player squadron of
 			// army 1.
 			if (mmTarget == null && ag.OwnerSquadron.army == 2 && sqn.army == 1)
 			{ // if the player is RED and the group is BLUE - force the BLUE staffel to start south of a CHAIN Home station
 				if (ChainHomeRadars.Count(c => c.bombed == 0 && c.army == 1) > 0) //only the CHAIN HomeStations
 				{
-					StationaryPos nHOME = null;
-					// The first unbombed station in the order returned for PatTarget is taken.
-					// PatTarget is used only as that reference point.
-					foreach (StationaryPos sp in SortedStationaryPositions(PatTarget, ChainHomeRadars.FindAll(c => c.bombed == 0 && c.army == 1)))
+					StationaryPos chainHome = null;
+					// The first unbombed station in the order returned for tgtPre is taken.
+					// tgtPre is used only as that reference point.
+					foreach (StationaryPos sp in SortedStationaryPositions(tgtPre, ChainHomeRadars.FindAll(c => c.bombed == 0 && c.army == 1)))
 					{ // get a CHAIN HomeStation that is not bombed away
-						if (nHOME == null && sp.bombed == 0)
+						if (chainHome == null && sp.bombed == 0)
 						{
-							nHOME = sp;
+							chainHome = sp;
 						}
 					}
-					if (nHOME != null)
+					if (chainHome != null)
 					{ // if we have a CHAIN HomeStation
 						// The start distance shrinks with altitude: 132800 by default, 80000 below
 						// 1524 m and 56000 below 609 m. The lower test must come last so it
 						// overrides the middle one.
-						double lhd = 132800;
-						if (alt < 1524) lhd = 80000; // below 5000 ft
-						if (alt < 609) lhd = 56000; // below 2000 ft
-						// If the start is farther than lhd from the station, it is moved to lhd
+						double chDist = 132800;
+						if (alt < 1524) chDist = 80000; // below 5000 ft
+						if (alt < 609) chDist = 56000; // below 2000 ft
+						// If the start is farther than chDist from the station, it is moved to chDist
 						// from the station on the line toward the airport. tarDist is recomputed
 						// so the distance check below uses the new start, and apalt = alt marks it
 						// as an airborne start rather than a carrier.
-						if (nHOME.Pos2d().distance(ref POU) > lhd)
+						if (chainHome.Pos2d().distance(ref startPos) > chDist)
 						{ // planes should take of south of CHAIN Home station, so we change the prepositioned waypoints
-							POU = calcPos(nHOME.Pos2d(), lhd, calcDir(nHOME.Pos2d(), ap.Pos2d()));
-							PTou = calcPos(POU, 16093, calcDir(POU, ag.target2d));
-							tarDist = POU.distance(ref tgt2d);
+							startPos = calcPos(chainHome.Pos2d(), chDist, calcDir(chainHome.Pos2d(), ap.Pos2d()));
+							wp2 = calcPos(startPos, 16093, calcDir(startPos, ag.target2d));
+							tarDist = startPos.distance(ref tgt2d);
 							apalt = alt;
 						}
 					}
@@ -66,37 +65,37 @@ namespace il2dover
 			}
 			// The start point is shifted 2000 in a random direction so it does not sit exactly on
 			// the computed spot.
-			PTou = calcPos(PTou, 2000, rnd.Next(360));
+			wp2 = calcPos(wp2, 2000, rnd.Next(360));
 			if (!PlayerAirstart)
 			{
 				// For a land base this sets apalt to alt, so the TAKEOFF branch below is reached
 				// only when the original startAlt was 0 (a carrier), unless alt itself is 0.
 				if (apalt > 0)
 				{ // airbase is not a carrier
-					POU = calcPos(POU, 2000, rnd.Next(360));
+					startPos = calcPos(startPos, 2000, rnd.Next(360));
 					apalt = alt;
 				}
 				// Start waypoints are added only if the target is less than 1.25 times as far from
 				// here as from the squadron. For example, sqnDist 40000 gives a limit of 50000.
-				// Otherwise the group begins at PTou.
+				// Otherwise the group begins at wp2.
 				if (tarDist < sqnDist * 1.25)
 				{
 					if (apalt == 0)
 					{ // take off from the carrier
-						ag.waypoints.Add(new Waypoint(ind++, "TAKEOFF", POU, 0, 0));
-						ag.waypoints.Add(new Waypoint(ind++, "NORMFLY", POrT, alt / 2, speed));
+						ag.waypoints.Add(new Waypoint(ind++, "TAKEOFF", startPos, 0, 0));
+						ag.waypoints.Add(new Waypoint(ind++, "NORMFLY", wp1, alt / 2, speed));
 					}
 					else
 					{ // air start
-						ag.waypoints.Add(new Waypoint(ind++, "NORMFLY", POU, alt, speed));
+						ag.waypoints.Add(new Waypoint(ind++, "NORMFLY", startPos, alt, speed));
 					}
 				}
 			}
 			// fly to the starting point of the reconnaissance route
-			ag.waypoints.Add(new Waypoint(ind++, "NORMFLY", PTou, alt, speed));
+			ag.waypoints.Add(new Waypoint(ind++, "NORMFLY", wp2, alt, speed));
 			// Route needs at least five entries, because Route[4] is read here. Reverse() flips
 			// the caller's list in place, so the caller sees the new order after this call.
-			if (Route[0].Pos2d().distance(ref POU) > Route[4].Pos2d().distance(ref POU))
+			if (Route[0].Pos2d().distance(ref startPos) > Route[4].Pos2d().distance(ref startPos))
 			{ // the closest station of the chainhome-network to the takeoff-point - reverse the Route for our mission
 				Route.Reverse();
 			}
@@ -106,7 +105,7 @@ namespace il2dover
 				ag.waypoints.Add(new Waypoint(ind++, "RECON", calcPos(rwp.Pos2d(), 2000, rnd.Next(360)), alt, speed));
 			}
 			// The return leg passes the same start point before landing.
-			ag.waypoints.Add(new Waypoint(ind++, "NORMFLY", PTou, alt, speed));
+			ag.waypoints.Add(new Waypoint(ind++, "NORMFLY", wp2, alt, speed));
 			//land when we are finished
 			if (ap.startAlt > 0)
 			{ // airbase is not a carrier - land on a carrier if there is one
@@ -206,7 +205,7 @@ namespace il2dover
 		private void CreateHAASite(StationaryPos sp, string country, bool isTarget)
 		{
 			int ind = 0;
-			Point2d PP = sp.Pos2d();
+			Point2d sitePos = sp.Pos2d();
 			double hdir = rnd.Next(360);
 			Point2d p2d;
 			switch (country)
@@ -217,14 +216,14 @@ namespace il2dover
 				case "us":
 				case "fr":
 				case "gb":
-					string[] spslv = new string[] { " Stationary.Environment.JP3_Generator_15_KW_UK1 " + country, " Searchlight.150_cm_SearchLight_UK1 " + country, " Stationary.Environment.HeightFinder_UK1 " + country, " Stationary.Environment.Predictor " + country };
-					foreach (string s in spslv)
+					string[] supportUK = new string[] { " Stationary.Environment.JP3_Generator_15_KW_UK1 " + country, " Searchlight.150_cm_SearchLight_UK1 " + country, " Stationary.Environment.HeightFinder_UK1 " + country, " Stationary.Environment.Predictor " + country };
+					foreach (string s in supportUK)
 					{
-						p2d = calcPos(PP, 15, 90 * ind);
+						p2d = calcPos(sitePos, 15, 90 * ind);
 						misStationary.Add("  Support" + (StaticIndex++) + s + " " + p2d.x.ToString("F2", System.Globalization.NumberFormatInfo.InvariantInfo) + " " + p2d.y.ToString("F2", System.Globalization.NumberFormatInfo.InvariantInfo) + " " + (90 - hdir).ToString("F2", System.Globalization.NumberFormatInfo.InvariantInfo) + " /timeout 0/radius_hide 0");
 						// ind is incremented only here, after the support position used it. For
 						// example, ind 1 puts support at 90 and the gun at 135.
-						p2d = calcPos(PP, 25, 45 + 90 * ind++);
+						p2d = calcPos(sitePos, 25, 45 + 90 * ind++);
 						// HAAGun, LAAGun and AAAGun all draw on AAAIndex, so their numbers never
 						// repeat across kinds. Support and AmmSet use StaticIndex.
 						if (isTarget) targetKeys.Add("HAAGun" + AAAIndex);
@@ -253,12 +252,12 @@ namespace il2dover
 				case "fi":
 				case "ja":
 				case "de":
-					string[] spslg = new string[] { "  Stationary.Environment.Maschinensatz_15_KW_GER1 " + country, "  Searchlight.150_cm_Flakscheinwerfer_GER1 " + country, "  Stationary.Environment.Em_4m_R(H)34_GER1 " + country, "  Stationary.Environment.Kdo_Hi_Ger35_GER1 " + country };
-					foreach (string s in spslg)
+					string[] supportGER = new string[] { "  Stationary.Environment.Maschinensatz_15_KW_GER1 " + country, "  Searchlight.150_cm_Flakscheinwerfer_GER1 " + country, "  Stationary.Environment.Em_4m_R(H)34_GER1 " + country, "  Stationary.Environment.Kdo_Hi_Ger35_GER1 " + country };
+					foreach (string s in supportGER)
 					{
-						p2d = calcPos(PP, 15, 90 * ind);
+						p2d = calcPos(sitePos, 15, 90 * ind);
 						misStationary.Add("  Support" + (StaticIndex++) + s + " " + p2d.x.ToString("F2", System.Globalization.NumberFormatInfo.InvariantInfo) + " " + p2d.y.ToString("F2", System.Globalization.NumberFormatInfo.InvariantInfo) + " " + (90 - hdir).ToString("F2", System.Globalization.NumberFormatInfo.InvariantInfo) + " /timeout 0/radius_hide 0");
-						p2d = calcPos(PP, 25, 45 + 90 * ind++);
+						p2d = calcPos(sitePos, 25, 45 + 90 * ind++);
 						if (isTarget) targetKeys.Add("HAAGun" + AAAIndex);
 						if (ArmyRed.Contains(country)) BlueTargets.Add("HAAGun" + AAAIndex);
 						if (ArmyBlue.Contains(country)) RedTargets.Add("HAAGun" + AAAIndex);
@@ -291,8 +290,8 @@ namespace il2dover
 			int ind = 0;
 			// Drawn once per site, so both guns and their ammo are of the same kind. Only the
 			// first country list reads it.
-			bool isBoth = (rnd.Next(100) < 50);
-			Point2d PP = sp.Pos2d();
+			bool threeInch = (rnd.Next(100) < 50);
+			Point2d sitePos = sp.Pos2d();
 			double hdir = rnd.Next(360);
 			Point2d p2d;
 			switch (country)
@@ -303,19 +302,19 @@ namespace il2dover
 				case "us":
 				case "fr":
 				case "gb":
-					string[] spslv = new string[] { " Stationary.Environment.JP3_Generator_15_KW_UK1 " + country, " Searchlight.150_cm_SearchLight_UK1 " + country };
-					foreach (string s in spslv)
+					string[] supportUK = new string[] { " Stationary.Environment.JP3_Generator_15_KW_UK1 " + country, " Searchlight.150_cm_SearchLight_UK1 " + country };
+					foreach (string s in supportUK)
 					{
-						p2d = calcPos(PP, 15, 180 * ind);
+						p2d = calcPos(sitePos, 15, 180 * ind);
 						misStationary.Add("  Support" + (StaticIndex++) + s + " " + p2d.x.ToString("F2", System.Globalization.NumberFormatInfo.InvariantInfo) + " " + p2d.y.ToString("F2", System.Globalization.NumberFormatInfo.InvariantInfo) + " " + (90 - hdir).ToString("F2", System.Globalization.NumberFormatInfo.InvariantInfo) + " /timeout 0/radius_hide 0");
 						// ind 0 gives 90 and ind 1 gives 270, opposite the two support objects.
-						p2d = calcPos(PP, 25, 90 + 180 * ind++);
+						p2d = calcPos(sitePos, 25, 90 + 180 * ind++);
 						if (isTarget) targetKeys.Add("LAAGun" + AAAIndex);
 						if (ArmyRed.Contains(country)) BlueTargets.Add("LAAGun" + AAAIndex);
 						if (ArmyBlue.Contains(country)) RedTargets.Add("LAAGun" + AAAIndex);
-						misStationary.Add("  LAAGun" + (AAAIndex++) + (isBoth ? " Artillery.3_inch_20_CWT_QF_Mk_I " : " Artillery.Bofors ") + country + " " + p2d.x.ToString("F2", System.Globalization.NumberFormatInfo.InvariantInfo) + " " + p2d.y.ToString("F2", System.Globalization.NumberFormatInfo.InvariantInfo) + " " + (90 - hdir).ToString("F2", System.Globalization.NumberFormatInfo.InvariantInfo) + " /timeout 0/radius_hide 0");
+						misStationary.Add("  LAAGun" + (AAAIndex++) + (threeInch ? " Artillery.3_inch_20_CWT_QF_Mk_I " : " Artillery.Bofors ") + country + " " + p2d.x.ToString("F2", System.Globalization.NumberFormatInfo.InvariantInfo) + " " + p2d.y.ToString("F2", System.Globalization.NumberFormatInfo.InvariantInfo) + " " + (90 - hdir).ToString("F2", System.Globalization.NumberFormatInfo.InvariantInfo) + " /timeout 0/radius_hide 0");
 						string weapons = " Stationary.Ammo_Vehicles.40mm_Bofors_composition1_UK1 " + country;
-						if (isBoth)
+						if (threeInch)
 						{
 							#region weapons = AAT QF 3 Wtih Searchlight 40mm Bofors 4 LAA
 							switch (rnd.Next(3))
@@ -358,12 +357,12 @@ namespace il2dover
 				case "ja":
 				case "it":
 				case "de":
-					string[] spslg = new string[] { "  Stationary.Environment.Maschinensatz_15_KW_GER1 " + country, "  Searchlight.150_cm_Flakscheinwerfer_GER1 " + country };
-					foreach (string s in spslg)
+					string[] supportGER = new string[] { "  Stationary.Environment.Maschinensatz_15_KW_GER1 " + country, "  Searchlight.150_cm_Flakscheinwerfer_GER1 " + country };
+					foreach (string s in supportGER)
 					{
-						p2d = calcPos(PP, 15, 180 * ind);
+						p2d = calcPos(sitePos, 15, 180 * ind);
 						misStationary.Add("  Support" + (StaticIndex++) + s + " " + p2d.x.ToString("F2", System.Globalization.NumberFormatInfo.InvariantInfo) + " " + p2d.y.ToString("F2", System.Globalization.NumberFormatInfo.InvariantInfo) + " " + (90 - hdir).ToString("F2", System.Globalization.NumberFormatInfo.InvariantInfo) + " /timeout 0/radius_hide 0");
-						p2d = calcPos(PP, 25, 90 + 180 * ind++);
+						p2d = calcPos(sitePos, 25, 90 + 180 * ind++);
 						if (isTarget) targetKeys.Add("LAAGun" + AAAIndex);
 						if (ArmyRed.Contains(country)) BlueTargets.Add("LAAGun" + AAAIndex);
 						if (ArmyBlue.Contains(country)) RedTargets.Add("LAAGun" + AAAIndex);
