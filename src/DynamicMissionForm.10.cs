@@ -14,31 +14,28 @@ namespace il2dover
         /// </summary>
         private void CreateAAASite(Point2d pt2d, StationaryPos town, bool isTarget)
         {
-            StationaryPos town1 = SortedStationaryPositions(pt2d, Towns).Find(t => t.army != town.army);
-
             Double dir = calcDir(town.Pos2d(), pt2d);
 
             // Only the Allied branch uses this, and there it picks just the light gun type and its
             // ammo string. The support equipment, searchlight included, is added either way.
-            bool haveSearchlight = (rnd.Next(100) < 50);//50% chance
+            bool threeInch = (rnd.Next(100) < 50);//50% chance
             string att = " Artillery.20_mm_Flak_38 " + town.country;
             string ammo = " Stationary.Ammo_Vehicles.2cmFlack38_composition";
             string ammo2 = ammo + (1 + rnd.Next(3)) + " " + town.country;
             string batt = att;
             string ammob = ammo;
             string ammob2 = ammo2;
-            string AntiTankGun = batt;
-            string ammoATG = ammob;
-            string ammoATG2 = ammob2;
-            AntiTankGun = " Artillery.Flak37 " + town.country;
+            string heavyGun = batt;
+            string ammoHeavy = ammob;
+            string ammoHeavy2 = ammob2;
+            heavyGun = " Artillery.Flak37 " + town.country;
             // Italy keeps this heavy gun because the branch that handles "it" below never
-            // reassigns AntiTankGun.
-            if (town.country.Equals("it")) AntiTankGun = " Artillery.3_inch_20_CWT_QF_Mk_I_StandAlone it";
-            ammoATG2 = " Stationary.Ammo_Vehicles.8_8cm_Flak18_composition" + (1 + rnd.Next(3)) + "_GER1 " + town.country;
+            // reassigns heavyGun.
+            if (town.country.Equals("it")) heavyGun = " Artillery.3_inch_20_CWT_QF_Mk_I_StandAlone it";
+            ammoHeavy2 = " Stationary.Ammo_Vehicles.8_8cm_Flak18_composition" + (1 + rnd.Next(3)) + "_GER1 " + town.country;
 
             string[] StationaryGenArray;
             string[] gsStationary;
-            GetArtTractorAndCountry(town.country);
 
             // Both branches share this counter. Each of the four support items takes the next
             // value, giving angle steps of 0, 90, 180 and 270.
@@ -58,7 +55,7 @@ namespace il2dover
                 case "fr":
                 case "gb"://uk Bofors or 3 inch & 3.7 inch & KDO & P150 SearchLight
                     {
-                        if (haveSearchlight)
+                        if (threeInch)
                         {
                             batt = " Artillery.3_inch_20_CWT_QF_Mk_I_StandAlone " + town.country;
                         }
@@ -68,12 +65,12 @@ namespace il2dover
                         }
                         att = batt;
                         ammob = " Stationary.Ammo_Vehicles.40mm_Bofors_composition" + (1 + rnd.Next(3)) + "_UK1 " + town.country;
-                        if (haveSearchlight)
+                        if (threeInch)
                         {
                             ammob2 = " Stationary.Ammo_Vehicles.3inch_QF_AA_composition" + (1 + rnd.Next(3)) + "_UK1 " + town.country;
                         }
-                        AntiTankGun = " Artillery.3_7_inch_QF_Mk_I gb";
-                        ammoATG = " Stationary.Ammo_Vehicles.3_7inch_QF_AA_composition" + (1 + rnd.Next(3)) + "_UK1 " + town.country;
+                        heavyGun = " Artillery.3_7_inch_QF_Mk_I gb";
+                        ammoHeavy = " Stationary.Ammo_Vehicles.3_7inch_QF_AA_composition" + (1 + rnd.Next(3)) + "_UK1 " + town.country;
                         StationaryGenArray = new string[] 
                     {
                         " Stationary.Environment.JP3_Generator_15_KW_UK1 " + town.country,
@@ -145,7 +142,7 @@ namespace il2dover
                 }
                 misStationary.Add("  AAAGun" + (AAAIndex++) + att + " " + ptr.x.ToString("F2", NumberFormatInfo.InvariantInfo) + " " + ptr.y.ToString("F2", NumberFormatInfo.InvariantInfo) + " " + (90 - dir).ToString("F2", NumberFormatInfo.InvariantInfo) + " /hstart -0.1");
             }
-            // These four heavy guns, two here and two below, use AntiTankGun and a different
+            // These four heavy guns, two here and two below, use heavyGun and a different
             // /hstart value than the light guns.
             Point2d ptd1 = calcPos(pt2d, 26.4, 184.11 + dir);
             Point2d ptd2 = calcPos(pt2d, 34.82, 92.09 + dir);
@@ -165,7 +162,7 @@ namespace il2dover
                 {
                     RedTargets.Add("AAAGun" + AAAIndex);
                 }
-                misStationary.Add("  AAAGun" + (AAAIndex++) + AntiTankGun + " " + pta.x.ToString("F2", NumberFormatInfo.InvariantInfo) + " " + pta.y.ToString("F2", NumberFormatInfo.InvariantInfo) + " " + (90 - dir).ToString("F2", NumberFormatInfo.InvariantInfo) + " /hstart -1.0");
+                misStationary.Add("  AAAGun" + (AAAIndex++) + heavyGun + " " + pta.x.ToString("F2", NumberFormatInfo.InvariantInfo) + " " + pta.y.ToString("F2", NumberFormatInfo.InvariantInfo) + " " + (90 - dir).ToString("F2", NumberFormatInfo.InvariantInfo) + " /hstart -1.0");
             }
             Point2d pt14 = calcPos(pt2d, 25.06, 131.8 + dir);
             Point2d pt15 = calcPos(pt2d, 45.46, 203.55 + dir);
@@ -185,7 +182,7 @@ namespace il2dover
                 {
                     RedTargets.Add("AAAGun" + AAAIndex);
                 }
-                misStationary.Add("  AAAGun" + (AAAIndex++) + AntiTankGun + " " + ptb.x.ToString("F2", NumberFormatInfo.InvariantInfo) + " " + ptb.y.ToString("F2", NumberFormatInfo.InvariantInfo) + " " + (90 - dir).ToString("F2", NumberFormatInfo.InvariantInfo) + " /hstart -1.0");
+                misStationary.Add("  AAAGun" + (AAAIndex++) + heavyGun + " " + ptb.x.ToString("F2", NumberFormatInfo.InvariantInfo) + " " + ptb.y.ToString("F2", NumberFormatInfo.InvariantInfo) + " " + (90 - dir).ToString("F2", NumberFormatInfo.InvariantInfo) + " /hstart -1.0");
             }
             // The remaining trenches carry no guns and are never recorded as targets.
             Point2d pt16 = calcPos(pt2d, 20.29, 243.42 + dir);
