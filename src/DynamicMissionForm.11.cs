@@ -17,13 +17,12 @@ namespace il2dover
 		/// </summary>
 		private void CreateArmySite(Point2d pt2d, StationaryPos town)
 		{
-            SortedStationaryPositions(pt2d, Towns).Find(delegate(StationaryPos t) { return t.army != town.army; });
             // winkel is the bearing from the town to pt2d. Gun headings of 90-winkel and tractor
             // headings of winkel+180 are derived from it.
             double winkel = calcDir(town.Pos2d(), pt2d);
-			string aaBattary=GetAntiTankAndCountry(town.country);
+			string atBattery=GetAntiTankAndCountry(town.country);
 			string atAmmo="";
-			string artBattary="";
+			string artBattery="";
 			string artShell="";
 			string camoNetArt="";
 			string camoNetHowitzer="";
@@ -31,7 +30,7 @@ namespace il2dover
 			
 			// rnd.Next(3) returns 0..2, so the composition suffix is always 1, 2 or 3.
 			atAmmo=" Stationary.Ammo_Vehicles.3_7cm_Pac_36_37_composition" + (1 + rnd.Next(3)) + "_GER1 "+town.country;
-			artBattary=GetArtilleryAndCountry(town.country);
+			artBattery=GetArtilleryAndCountry(town.country);
 			artShell=" Stationary.Ammo_Vehicles.10_5cm_LeFH18_Composition" + (1 + rnd.Next(3)) + "_GER "+town.country;
 			camoNetArt=" Stationary.Environment.CamoNetAT "+town.country;
 			camoNetHowitzer=" Stationary.Environment.CamoNetHowitizer "+town.country;
@@ -78,7 +77,7 @@ namespace il2dover
 					RedTargets.Add("AT_Gun"+StaticIndex);
 				}
 				
-				misStationary.Add("  AT_Gun"+(StaticIndex++)+aaBattary+" "
+				misStationary.Add("  AT_Gun"+(StaticIndex++)+atBattery+" "
 				                  +p.x.ToString("F2", System.Globalization.NumberFormatInfo.InvariantInfo)+" "
 				                  +p.y.ToString("F2", System.Globalization.NumberFormatInfo.InvariantInfo)+" "
 				                  +(90-winkel).ToString("F2", System.Globalization.NumberFormatInfo.InvariantInfo)+" /hstart -0.1/radius_hide 1000");
@@ -109,7 +108,7 @@ namespace il2dover
 					RedTargets.Add("ARTGun"+StaticIndex);
 				}
 				
-				misStationary.Add("  ARTGun"+(StaticIndex++)+artBattary+" "
+				misStationary.Add("  ARTGun"+(StaticIndex++)+artBattery+" "
 				                  +p.x.ToString("F2", System.Globalization.NumberFormatInfo.InvariantInfo)+" "
 				                  +p.y.ToString("F2", System.Globalization.NumberFormatInfo.InvariantInfo)+" "
 				                  +(90-winkel).ToString("F2", System.Globalization.NumberFormatInfo.InvariantInfo)+" /hstart -1.0/radius_hide 1000");
@@ -166,7 +165,7 @@ namespace il2dover
 					RedTargets.Add("ARTGun"+StaticIndex);
 				}
 				
-				misStationary.Add("  ARTGun"+(StaticIndex++)+artBattary+" "
+				misStationary.Add("  ARTGun"+(StaticIndex++)+artBattery+" "
 				                  +p.x.ToString("F2", System.Globalization.NumberFormatInfo.InvariantInfo)+" "
 				                  +p.y.ToString("F2", System.Globalization.NumberFormatInfo.InvariantInfo)+" "
 				                  +(90-winkel).ToString("F2", System.Globalization.NumberFormatInfo.InvariantInfo)+" /hstart -1.0/radius_hide 1000");
