@@ -76,7 +76,7 @@ namespace il2dover
                 if (missingRedTowns.Count < 6 && mmTarget.army == 2)
                 {
                     countryAirforceLine += "\n" + CountryOwnership(CoalitionRed()) + " needs to capture:";
-                    foreach (StationaryPos mm in missingRedTowns) countryAirforceLine += "\n\t" + mm.key.Replace('_', ' ');
+                    foreach (StationaryPos town in missingRedTowns) countryAirforceLine += "\n\t" + town.key.Replace('_', ' ');
                     countryAirforceLine += "\n";
                 }
 
@@ -84,7 +84,7 @@ namespace il2dover
                 if (missingBlueTowns.Count < 6 && mmTarget.army == 1)
                 {
                     countryAirforceLine += "\n" + CountryOwnership(CoalitionBlue()) + " needs to capture:";
-                    foreach (StationaryPos mm in missingBlueTowns) countryAirforceLine += "\n\t" + mm.key.Replace('_', ' ');
+                    foreach (StationaryPos town in missingBlueTowns) countryAirforceLine += "\n\t" + town.key.Replace('_', ' ');
                     countryAirforceLine += "\n";
                 }
             }
@@ -187,19 +187,19 @@ namespace il2dover
 
             briefingLines.Add("\tOrder of Battle");
 
-            foreach (Squadron line in Squadrons)
+            foreach (Squadron sqn in Squadrons)
             {
                 // The comparison is strict, so a squadron whose InServiceDate equals gameDateTime
                 // is not listed. The player's army is listed first and the rest after a blank
                 // line. Unlike the asset counts, the active flag is not checked.
-                if (line.InServiceDate < gameDateTime && line.army == PlayerArmy)
-                    briefingLines.Add(line.name + " (" + line.inventory.ToString() + "x " + Designation(line.classAir) + " at " + line.Airfield.name + ")");
+                if (sqn.InServiceDate < gameDateTime && sqn.army == PlayerArmy)
+                    briefingLines.Add(sqn.name + " (" + sqn.inventory.ToString() + "x " + Designation(sqn.classAir) + " at " + sqn.Airfield.name + ")");
             }
             briefingLines.Add("");
-            foreach (Squadron line in Squadrons)
+            foreach (Squadron sqn in Squadrons)
             {
-                if (line.InServiceDate < gameDateTime && line.army != PlayerArmy)
-                    briefingLines.Add(line.name + " (" + line.inventory.ToString() + "x " + Designation(line.classAir) + " at " + line.Airfield.name + ")");
+                if (sqn.InServiceDate < gameDateTime && sqn.army != PlayerArmy)
+                    briefingLines.Add(sqn.name + " (" + sqn.inventory.ToString() + "x " + Designation(sqn.classAir) + " at " + sqn.Airfield.name + ")");
             }
             briefingLines.Add("<Slide>");
             briefingLines.Add(BattleFile + "main.jpg");
@@ -266,10 +266,10 @@ namespace il2dover
             }
             string thinPicFile = Path.Combine(DoverFolder, "missions", "single", BattleFile + "thin.jpg");
             File.AppendAllText(eventlog, "Thin Picture: " + thinPicFile + "\n");
-            string shortOrn = slideThin[PlayerArmy].Substring(0, slideThin[PlayerArmy].LastIndexOf('.'));
-            if (shortOrn.Contains('/'))
+            string shortThin = slideThin[PlayerArmy].Substring(0, slideThin[PlayerArmy].LastIndexOf('.'));
+            if (shortThin.Contains('/'))
             {
-                switch (shortOrn.Substring(shortOrn.LastIndexOf('/') + 1))
+                switch (shortThin.Substring(shortThin.LastIndexOf('/') + 1))
                 {
                     case "bofde300":
                         dynmisDover.Properties.Resources.bofde300.Save(thinPicFile);
@@ -380,9 +380,9 @@ namespace il2dover
             lines.Add("  player " + playerID);
 
             double power = 3 * rnd.NextDouble();
-            double power0 = rnd.Next(360);
-            double windX = power * Math.Cos(power0 * Math.PI / 180);
-            double windY = power * Math.Sin(power0 * Math.PI / 180);
+            double windAngle = rnd.Next(360);
+            double windX = power * Math.Cos(windAngle * Math.PI / 180);
+            double windY = power * Math.Sin(windAngle * Math.PI / 180);
             lines.Add("[GlobalWind_0]");
             lines.Add("  Power " + windX.ToString("F3", NumberFormatInfo.InvariantInfo) + " " + windY.ToString("F3", NumberFormatInfo.InvariantInfo) + " 0.000");
             lines.Add("  BottomBound 0.00");
@@ -392,9 +392,9 @@ namespace il2dover
 
             // All three layers share the same power. Only the angle argument grows by 0 to 14 per
             // layer.
-            power0 += rnd.Next(15);
-            windX = power * Math.Cos(power0 % 360 * Math.PI / 180);
-            windY = power * Math.Sin(power0 % 360 * Math.PI / 180);
+            windAngle += rnd.Next(15);
+            windX = power * Math.Cos(windAngle % 360 * Math.PI / 180);
+            windY = power * Math.Sin(windAngle % 360 * Math.PI / 180);
             lines.Add("[GlobalWind_1]");
             lines.Add("  Power " + windX.ToString("F3", NumberFormatInfo.InvariantInfo) + " " + windY.ToString("F3", NumberFormatInfo.InvariantInfo) + " 0.000");
             // Each layer's bottom sits 50 below the layer beneath's top (cloudsHeight - 50, then
@@ -404,9 +404,9 @@ namespace il2dover
             lines.Add("  GustPower 5");
             lines.Add("  GustAngle 7");
 
-            power0 += rnd.Next(15);
-            windX = power * Math.Cos(power0 % 360 * Math.PI / 180);
-            windY = power * Math.Sin(power0 % 360 * Math.PI / 180);
+            windAngle += rnd.Next(15);
+            windX = power * Math.Cos(windAngle % 360 * Math.PI / 180);
+            windY = power * Math.Sin(windAngle % 360 * Math.PI / 180);
             lines.Add("[GlobalWind_2]");
             lines.Add("  Power " + windX.ToString("F3", NumberFormatInfo.InvariantInfo) + " " + windY.ToString("F3", NumberFormatInfo.InvariantInfo) + " 0.000");
             lines.Add("  BottomBound 2450.00");
@@ -586,9 +586,9 @@ namespace il2dover
             List<string> user = new List<string>();
             // aging is scaled by 2.55 and rounded to a whole number, e.g. aging 40 gives "102".
             string agingText = (2.55 * aging).ToString("F0");
-            string[] i5 = System.IO.File.ReadAllLines(@DoverFolder + "\\user.ini");
+            string[] userLines = System.IO.File.ReadAllLines(DoverFolder + "\\user.ini");
 
-            foreach (string l in i5)
+            foreach (string l in userLines)
             {
                 // Before a new header is copied, any keys our section lacked are appended, so they
                 // end up as the last lines of our section.
