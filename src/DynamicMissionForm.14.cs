@@ -49,7 +49,7 @@ public partial class DynamicMissionForm : Form
         mmTarget = null;
         bordersRestored = true;   // every marker starts with its owner
         Point2d camera = new Point2d(0, 0);
-        List<String> Squadrons2 = new List<String>();
+        List<String> airGroupIds = new List<String>();
 
 		String section = "";
 		// Lines are split only on the platform newline, so a template using other line endings
@@ -108,11 +108,11 @@ public partial class DynamicMissionForm : Form
                             break;
 
                         case "AirGroups":
-                            Squadrons2.Add(values[0]);
+                            airGroupIds.Add(values[0]);
                             // This uses the map name read from MAIN, so MAIN has to come before
                             // AirGroups in the template.
-                            Squadron ags = new Squadron(values[0], MapName.Contains("Tobruk"));
-                            Squadrons.Add(ags);
+                            Squadron sqn = new Squadron(values[0], MapName.Contains("Tobruk"));
+                            Squadrons.Add(sqn);
                             break;
                         case "CustomChiefs":
                             TemplateCustomChiefs.Add(new CustomChief(values[0], values[1]));
@@ -256,7 +256,7 @@ public partial class DynamicMissionForm : Form
                                         break;
                                 }
                             }
-                            else if (Squadrons2.Contains(section) || section.EndsWith("_Way"))
+                            else if (airGroupIds.Contains(section) || section.EndsWith("_Way"))
                             {
                                 // if at least one entry per mission
                                 Squadron s = Squadrons.Find(delegate(Squadron sq) { return section.StartsWith(sq.id); });
@@ -376,14 +376,14 @@ public partial class DynamicMissionForm : Form
             // active before basedate
             s.active = s.InServiceDate < gameDateTime;
             // If there is no '.', LastIndexOf gives -1 and the whole class name is kept.
-            string acDir = s.classAir.Substring(s.classAir.LastIndexOf('.') + 1);
-            AircraftData ajd = new AircraftData(acDir, LoadoutType.Default, rnd.Next(100));
-            s.type = ajd.Plane;
+            string acType = s.classAir.Substring(s.classAir.LastIndexOf('.') + 1);
+            AircraftData acData = new AircraftData(acType, LoadoutType.Default, rnd.Next(100));
+            s.type = acData.Plane;
 
             // Recon set by Idle overrides the type taken from the aircraft data.
             if (s.isRecon) s.type = PlaneType.RECON;
 
-            Airport abNear = SortedAirports(0, s.Pos2d(), ((PlaneType)s.type).Equals(PlaneType.SEARESCUE))[0];
+            Airport abNear = SortedAirports(0, s.Pos2d(), s.type.Equals(PlaneType.SEARESCUE))[0];
             s.SetAirfield(abNear);
         }
 
