@@ -510,23 +510,21 @@ namespace il2dover
         /// </summary>
         private string CountryName(string code)
         {
-            string str = code;
-            if (str != null)
+            if (code != null)
             {
-                str = string.Intern(str);
-                if (str == "al") return "Allies";
-                if (str == "ax") return "Axis";
-                if (str == "gb") return "Great Britain";
-                if (str == "pl") return "Poland";
-                if (str == "cz") return "Czechoslovakia";
-                if (str == "ca") return "Canada";
-                if (str == "fr") return "France";
-                if (str == "de") return "Germany";
-                if (str == "it") return "Italy";
-                if (str == "au") return "Australia";
-                if (str == "sa") return "South Africa";
-                if (str == "in") return "India";
-                if (str == "cw") return "Commonwealth";
+                if (code == "al") return "Allies";
+                if (code == "ax") return "Axis";
+                if (code == "gb") return "Great Britain";
+                if (code == "pl") return "Poland";
+                if (code == "cz") return "Czechoslovakia";
+                if (code == "ca") return "Canada";
+                if (code == "fr") return "France";
+                if (code == "de") return "Germany";
+                if (code == "it") return "Italy";
+                if (code == "au") return "Australia";
+                if (code == "sa") return "South Africa";
+                if (code == "in") return "India";
+                if (code == "cw") return "Commonwealth";
             }
             return "Unknown";
         }
@@ -676,13 +674,13 @@ namespace il2dover
                 return;
             }
             // There are 36 red names and 36 blue names, loaded in the order written.
-            string[] strArray = new string[] { "Acorn", "Alert", "Angel", "Apany", "Baffin", "Bearskin", "Caleb", "Caribou", "Charlie", "Cressy", "Dogrose", "Dyson", "Edey", "Fibius", "Freeman", "Forest", "Ganer", "Gannet", "Hydro", "Hawk", "Jacko", "Keta", "Kotel", "Lorag", "Luton", "Mandrel", "Mason", "Miton", "Pansy", "Patin", "Pinetree", "Rabbit", "Radpoe", "Silvo", "Sorbo", "Suncup"};
-            foreach (string item in strArray)
+            string[] names = new string[] { "Acorn", "Alert", "Angel", "Apany", "Baffin", "Bearskin", "Caleb", "Caribou", "Charlie", "Cressy", "Dogrose", "Dyson", "Edey", "Fibius", "Freeman", "Forest", "Ganer", "Gannet", "Hydro", "Hawk", "Jacko", "Keta", "Kotel", "Lorag", "Luton", "Mandrel", "Mason", "Miton", "Pansy", "Patin", "Pinetree", "Rabbit", "Radpoe", "Silvo", "Sorbo", "Suncup"};
+            foreach (string item in names)
             {
                 RedCallsigns.Add(item);
             }
-            strArray = new string[] { "Adler", "Barbarossa", "Bergkristall", "Brutus", "Diamant", "Eskimo", "Falke", "Forelle", "Gabriel", "Globus", "Granit", "Hanseat", "Herold", "Holzauge", "Kakadu", "Kaolin", "Karaja", "Kastel", "Konkorol", "Konsul", "Koralle", "Kurfurst", "Lowe", "Medusa", "Meteor", "Musketier", "Obelisk", "Onyx", "Paladin", "Parzival", "Pluto", "Saturn", "Tannenberg", "Veteran", "Wotan", "Zentrum"};
-            foreach (string item in strArray)
+            names = new string[] { "Adler", "Barbarossa", "Bergkristall", "Brutus", "Diamant", "Eskimo", "Falke", "Forelle", "Gabriel", "Globus", "Granit", "Hanseat", "Herold", "Holzauge", "Kakadu", "Kaolin", "Karaja", "Kastel", "Konkorol", "Konsul", "Koralle", "Kurfurst", "Lowe", "Medusa", "Meteor", "Musketier", "Obelisk", "Onyx", "Paladin", "Parzival", "Pluto", "Saturn", "Tannenberg", "Veteran", "Wotan", "Zentrum"};
+            foreach (string item in names)
             {
                 BlueCallsigns.Add(item);
             }
@@ -694,25 +692,25 @@ namespace il2dover
         /// </summary>
         private void ParseAirfields(List<string> AirfieldData)
         {
-            DynamicMissionForm.Airport item;
-            foreach (string str in AirfieldData)
+            Airport airport;
+            foreach (string row in AirfieldData)
             {
                 // RemoveEmptyEntries drops blank fields, so ",," shifts later columns left rather
                 // than leaving a gap. A row with fewer than five fields throws
                 // IndexOutOfRangeException.
-                string[] strArray = str.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                string[] fields = row.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
 
-                item = new DynamicMissionForm.Airport(strArray[0]);
+                airport = new Airport(fields[0]);
                 // The invariant culture means "12.5" parses the same whatever the Windows locale
                 // is.
-                item.x = double.Parse(strArray[1], NumberFormatInfo.InvariantInfo);
-                item.y = double.Parse(strArray[2], NumberFormatInfo.InvariantInfo);
+                airport.x = double.Parse(fields[1], NumberFormatInfo.InvariantInfo);
+                airport.y = double.Parse(fields[2], NumberFormatInfo.InvariantInfo);
 
                 // The radius may be written with decimals and is truncated, so "350.7" becomes
                 // 350. The runway count must be plain integer text.
-                item.fieldR = (int)double.Parse(strArray[3], NumberFormatInfo.InvariantInfo); //3) Field_R                          int field size radius
-                item.runways = (int)int.Parse(strArray[4], NumberFormatInfo.InvariantInfo); //4) Runways                            int number of runways
-                this.Airports.Add(item);
+                airport.fieldR = (int)double.Parse(fields[3], NumberFormatInfo.InvariantInfo); //3) Field_R                          int field size radius
+                airport.runways = int.Parse(fields[4], NumberFormatInfo.InvariantInfo); //4) Runways                            int number of runways
+                this.Airports.Add(airport);
             }
         }
 
@@ -722,19 +720,19 @@ namespace il2dover
         /// </summary>
         private void ParseParkings(List<string> ParkingData)
         {
-            foreach (string str in ParkingData)
+            foreach (string row in ParkingData)
             {
-                string[] strArray = str.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-                string text = strArray[0];
-                Airport item = this.AirportByKey(text);
-                double x = double.Parse(strArray[1], NumberFormatInfo.InvariantInfo); //1) X                                        float x position
-                double y = double.Parse(strArray[2], NumberFormatInfo.InvariantInfo); //2) Y                                        float y position
-                double z = double.Parse(strArray[3], NumberFormatInfo.InvariantInfo); //3) Z                                        float z position
+                string[] fields = row.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                string key = fields[0];
+                Airport airport = this.AirportByKey(key);
+                double x = double.Parse(fields[1], NumberFormatInfo.InvariantInfo); //1) X                                        float x position
+                double y = double.Parse(fields[2], NumberFormatInfo.InvariantInfo); //2) Y                                        float y position
+                double z = double.Parse(fields[3], NumberFormatInfo.InvariantInfo); //3) Z                                        float z position
                 // The parking key is the airport key plus the count before adding, so the third
                 // parking at "Hawkinge" is "Hawkinge2". Keys are unique per airport, counting from
                 // 0. The parking takes the airport's army.
-                StationaryPos pos = new StationaryPos(text + item.parkings.Count.ToString(), x, y, z, item.army);
-                item.parkings.Add(pos);
+                StationaryPos pos = new StationaryPos(key + airport.parkings.Count.ToString(), x, y, z, airport.army);
+                airport.parkings.Add(pos);
             }
         }
 
