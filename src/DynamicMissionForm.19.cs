@@ -631,7 +631,7 @@ namespace il2dover
 				yy = this.y.ToString("F2",NumberFormatInfo.InvariantInfo);
 				aa = this.alt.ToString("F2",NumberFormatInfo.InvariantInfo);
 				ss = this.speed.ToString("F2",NumberFormatInfo.InvariantInfo);
-				string x = "";
+				string options = "";
 				switch (type)
 				{
 				case "GATTACK_TARG":
@@ -639,21 +639,21 @@ namespace il2dover
 				// only when they are set.
 				case "GATTACK_POINT": if (target.Length>0)
 									  {
-									  	x += target + " 0 "; 
+									  	options += target + " 0 "; 
 									  } 
 									  if (attack.Length>0)
 									  {
-									  	x += "/GAttackType " + attack + " /GAttackPasses ALL_OUT";
+									  	options += "/GAttackType " + attack + " /GAttackPasses ALL_OUT";
 									  }
 										break;
-				// Here x always holds at least the space, so these types always take the first
+				// Here options always holds at least the space, so these types always take the first
 				// return form.
-				default: x += target + " " + attack;
+				default: options += target + " " + attack;
 						 break;
 				}
-				if (x.Length>0)
+				if (options.Length>0)
 				{
-					return "  " + type + " " + xx + " " + yy + " " + aa + " " + ss + " " + x;
+					return "  " + type + " " + xx + " " + yy + " " + aa + " " + ss + " " + options;
 				}
 				return "  " + type + " " + xx + " " + yy + " " + aa + " " + ss;
 

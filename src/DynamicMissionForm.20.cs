@@ -344,8 +344,7 @@ namespace il2dover
             internal string icon;
             internal string misLine()
             {
-                string line = "  " + name + " " + icon + "";
-                return line;
+                return "  " + name + " " + icon;
             }
             internal List<string> misSection()
             {

@@ -702,10 +702,9 @@ namespace il2dover
         {
             // French historical aircraft names
             //
-            string parse = classAir;
             // Matching is exact and case-sensitive on the full classAir, with no prefix stripped
             // the way Designation does. Anything not listed is returned unchanged.
-            switch (parse)
+            switch (classAir)
             {
                 case "HurricaneMkI_dH5-20": return "Bloch 152"; // dH5-20
                 case "HurricaneMkI_dH5-20_100oct": return "Bloch 152"; // dH5-20 100 OCT
@@ -759,10 +758,9 @@ namespace il2dover
 
         private double ShipMaxSpeed(string shipClass)
         {
-            string parse = shipClass;
             // Matching is exact, including any "tobruk:" prefix. Unlisted classes get 5.14, the
             // same value as Beshtau and Albatros.
-            switch (parse)
+            switch (shipClass)
             {
                 case "Tanker_Medium2": return 5.83;
                 case "tobruk:Leipzig_CL": return 16.67;
